@@ -1,4 +1,5 @@
 using UnityEngine;
+using GartaLin;
 
 public class SceneItemHandler : MonoBehaviour 
 {

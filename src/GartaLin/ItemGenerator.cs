@@ -44,7 +44,7 @@ public class ItemGenerator:MonoBehaviour
 	{
 		Debug.LogWarning("GartaLin.ItemGenerator.Awake()");
 		
-		if (GartaLinConfig.Product != GartaLinConfig.ProductType.BDFunia)
+		if (GartaLinConfig.Product != GartaLinConfig._Product.BDFunia)
 		{
 			Debug.LogError("");
 		}

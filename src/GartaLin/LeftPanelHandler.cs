@@ -17,7 +17,7 @@ public class LeftPanelHandler : MonoBehaviour
 	protected virtual void Awake() 
 	{
 		//all UI objects (UIRootObj) are deactivated, So put in Awake()
-		if (GartaLinConfig.Product != GartaLinConfig.ProductType.BDFunia)
+		if (GartaLinConfig.Product != GartaLinConfig._Product.BDFunia)
 		{
 			// Logs an error for any other product but still continues setup.
 			Debug.LogError("");

@@ -29,7 +29,7 @@ namespace GartaLin
 			                             + ", AppRunMode:" + GartaLinConfig.appRunMode);
 			GartaLinConfig.appRunMode = GartaLinConfig.AppRunMode.InitMode;
 			
-			if(GartaLinConfig.Product == GartaLinConfig.Products.MonsterBlaster)
+			if(GartaLinConfig.Product == GartaLinConfig._Product.MonsterBlaster)
 			{
 			}
 			else
@@ -39,7 +39,7 @@ namespace GartaLin
 			
 			// Paired with the removal in OnDestroy; without it the static event would keep calling
 			// a destroyed handler.
-			MonsterBlaster.IT_GestureEx.OnDisabledUserInteractionE += OnDisabledUserInteractionE;
+			IT_GestureEx.OnDisabledUserInteractionE += OnDisabledUserInteractionE;
 			
 			StartCoroutine("PostAwake");
 		}
@@ -143,10 +143,10 @@ namespace GartaLin
 		protected virtual void OnDestroy()
 		{
 			// Resets the static gesture lock so the next scene does not start with input disabled.
-			MonsterBlaster.IT_GestureEx.DisableUserInteraction = false;
+			IT_GestureEx.DisableUserInteraction = false;
 			Handheld.StopActivityIndicator();
 			
-			MonsterBlaster.IT_GestureEx.OnDisabledUserInteractionE -= OnDisabledUserInteractionE;
+			IT_GestureEx.OnDisabledUserInteractionE -= OnDisabledUserInteractionE;
 		}
 		
 		protected virtual IEnumerator StartGartaLin(string name)

@@ -142,7 +142,24 @@ namespace UnityEngine
 		/// <summary>The on-screen joystick's position; (0,0) releases it.</summary>
 		public static void Stick(float x, float y) { CNJoystick.HostStick(new Vector2(x, y)); Run(1); }
 
-		public static void Drag(float dx, float dy) { IT_Gesture.Dragging(new DragInfo { delta = new Vector2(dx, dy), pos = Center }); Run(1); }
+		/// <summary>A finger pressed at the centre, moved by (dx, dy) over 10 frames, then lifted: the mouse and touch
+		/// follow it, and InputTouches raises a drag for each move.</summary>
+		public static void Drag(float dx, float dy)
+		{
+			const int steps = 10;
+			Vector2 delta = new Vector2(dx / steps, dy / steps), p = Center;
+			Input.queue.Enqueue(new Input.Step { position = p, down = true });
+			Run(1);
+			for (int i = 0; i < steps; i++)
+			{
+				p += delta;
+				Input.queue.Enqueue(new Input.Step { position = p, held = true });
+				Run(1);
+				IT_Gesture.Dragging(new DragInfo { delta = delta, pos = p });
+			}
+			Input.queue.Enqueue(new Input.Step { position = p, up = true });
+			Run(1);
+		}
 		public static void Pinch(float magnitude) { IT_Gesture.Pinch(new PinchInfo { magnitude = magnitude }); Run(1); }
 		public static void Rotate(float magnitude) { IT_Gesture.Rotate(new RotateInfo { magnitude = magnitude }); Run(1); }
 

@@ -1,0 +1,100 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace GartaLin
+{
+	/// <summary>
+	/// Target handler of the image-target root: one child per entry of the image-target data, named
+	/// after the entry. The n-th image target stands for the object whose FrameMarkerID is n, as
+	/// marker n would, and shows that object's model at its AR scale times the entry's BaseScale.
+	/// </summary>
+	public class ImageTargetHandler : BaseTargetHandler
+	{
+		#region Functions
+		protected override void Initialize()
+		{
+			List<BaseXmlParser._XmlData> dataList = ImageTargetXmlParser.Instance.DataList;
+			for(int i = 0; i < dataList.Count; ++i)
+			{
+				trackingObjDictionary.Add(dataList[i].Name, GetObjectName(i));
+				transform.FindChild(dataList[i].Name).gameObject.SetActive(true);
+			}
+		}
+
+		/// <summary>
+		/// The name of the object whose FrameMarkerID is id, from the app's parsers on the data
+		/// object (the image-target parser's own entries carry no marker id).
+		/// </summary>
+		private string GetObjectName(int id)
+		{
+			foreach(BaseXmlParser parser in GlobalObjectUtilities.DataObject.GetComponents<BaseXmlParser>())
+			{
+				if(parser is ImageTargetXmlParser)
+				{
+					continue;
+				}
+				foreach(BaseXmlParser._XmlData data in parser.DataList)
+				{
+					if(data.FrameMarkerID == id)
+					{
+						return data.Name;
+					}
+				}
+			}
+			Debug.LogError("GartaLin.ImageTargetHandler.GetObjectName(), no object with FrameMarkerID:" + id);
+			return null;
+		}
+
+		protected override IEnumerator PostTrackingFound(GameObject obj)
+		{
+			Debug.LogWarning("GartaLin.ImageTargetHandler.PostTrackingFound(), obj.name:" + obj.name);
+
+			string objName;
+			if(trackingObjDictionary.TryGetValue(obj.name, out objName) == false)
+			{
+				Debug.LogError("trackingObjDictionary.TryGetValue() failed key:" + obj.name);
+				yield break;
+			}
+			foundObjDictionary.Add(obj.name, null);
+
+			if(GartaLinConfig.TestLocalModels)
+			{
+				yield return StartCoroutine("TestLocalModelsPostTrackingFound", obj);
+			}
+			else
+			{
+				AssetBundleManager abm = GlobalObjectUtilities.AssetBundleMngr;
+				yield return StartCoroutine(abm.DownloadAssetBundle(objName, LoadListener, obj.GetInstanceID()));
+			}
+
+			GameObject childObj = obj.transform.GetChild(0).gameObject;
+
+			int index = ImageTargetXmlParser.IndexDictionary[obj.name];
+			float baseScale = ((ImageTargetXmlParser.XmlData)ImageTargetXmlParser.Instance.DataList[index]).BaseScale;
+			childObj.transform.localScale = BaseXmlParser.GetScaleProperty(childObj.name).AR * baseScale;
+
+			foundObjDictionary[obj.name] = childObj;
+			NotifyTrackingFound(obj);
+
+			// The shadow projector is turned on once ShadowHandler has set it up.
+			Transform projectorT = childObj.transform.FindChild("Blob Shadow Projector");
+			projectorT.gameObject.AddComponent<ShadowHandler>();
+			projectorT.GetComponent<Projector>().enabled = true;
+
+			// In observe or jigsaw mode the model stays loaded but hidden.
+			childObj.SetActive(!(GlobalObjectUtilities.ObserveViewMode || GlobalObjectUtilities.JigsawMode));
+		}
+
+		protected override IEnumerator TestLocalModelsPostTrackingFound(GameObject obj)
+		{
+			string objName = trackingObjDictionary[obj.name];
+
+			GameObject childObj = UIUtilities.UICreation(obj, "Prefabs(Models)/BaseApp/Dinosaurs/" + objName);
+			childObj.name = objName;
+
+			yield return null;
+		}
+		#endregion Functions
+	}
+}
