@@ -21,9 +21,6 @@ namespace GartaLinTests
 		static void StartAR(string button)
 		{
 			MenuTests.StartMenu(frames: 300);
-			GlobalObjectUtilities.ObserveViewMode = false;
-			GlobalObjectUtilities.JigsawMode = false;
-			CNJoystick.HostStick(Vector2.zero);
 			EngineHost.Tap(button);
 			EngineHost.Run(400);
 		}

@@ -52,6 +52,9 @@ namespace GartaLinTests
 			SetStatic(typeof(MainMenuHandler), "gartalinAdsShow", false);
 			SetStatic(typeof(IT_GestureEx), "disableUserInteraction", false);
 			MonsterBlaster.MainMover.sliding = false;
+			GartaLinConfig.appRunMode = GartaLinConfig.AppRunMode.InitMode;
+			GlobalObjectUtilities.ObserveViewMode = false;
+			GlobalObjectUtilities.JigsawMode = false;
 			GartaLinConfig.mySystemLanauage = language;
 			GartaLinConfig.ProductConfigXmlUrl = productConfigXmlUrl;
 			EngineHost.Start("DomesticApp");
@@ -134,7 +137,7 @@ namespace GartaLinTests
 		{
 			StartMenu();
 			LeftmostX leftmost = Holder.gameObject.AddComponent<LeftmostX>();
-			EngineHost.Circle();
+			EngineHost.Drag(-200, 0);
 			Assert.InRange(leftmost.Value, -30f, -5f);
 			Assert.InRange(Holder.transform.position.x, -30f, 0f);
 
@@ -148,7 +151,7 @@ namespace GartaLinTests
 
 			leftmost.Value = 0;
 			IT_GestureEx.DisableUserInteraction = true;
-			EngineHost.Circle();
+			EngineHost.Drag(-200, 0);
 			Assert.Equal(0f, leftmost.Value);
 		}
 

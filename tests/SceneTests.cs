@@ -20,48 +20,10 @@ namespace GartaLinTests
 		/// <summary>Where the strip and the left panel stand when shown (their tweens' "from").</summary>
 		static readonly Vector3 Shown = Vector3.zero;
 
-		/// <summary>
-		/// The project's statics outlive a world reset: the parsed tables (which throw on a duplicate
-		/// key), the parsing flags, the modes and the input lock go back to a fresh start.
-		/// </summary>
-		static void ResetProjectStatics()
-		{
-			ClearStatic(typeof(BaseXmlParser), "dataDictionary");
-			ClearStatic(typeof(DomesticApp.DomesticXmlParser), "IdDictionary");
-			ClearStatic(typeof(ImageTargetXmlParser), "IndexDictionary");
-			ClearStatic(typeof(ProductConfigXmlParser), "IndexDictionary");
-			ClearStatic(typeof(AssetBundleXmlParser), "IndexDictionary");
-			ClearStatic(typeof(LanguageXmlParser), "IndexDictionary");
-			LanguageXmlParser.ParsingPhase = 0;
-			AssetBundleXmlParser.ParsingDone = false;
-			AssetBundleXmlParser.DataList = null;
-			GartaLinConfig.appRunMode = GartaLinConfig.AppRunMode.InitMode;
-			GartaLinConfig.mySystemLanauage = SystemLanguage.English;
-			GlobalObjectUtilities.ObserveViewMode = false;
-			GlobalObjectUtilities.JigsawMode = false;
-			StaticField(typeof(IT_GestureEx), "disableUserInteraction").SetValue(null, false);
-			StaticField(typeof(MainMenuHandler), "gartalinAdsShow").SetValue(null, false);
-		}
-
-		static FieldInfo StaticField(Type type, string name)
-		{
-			return type.GetField(name, BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
-		}
-
-		static void ClearStatic(Type type, string name)
-		{
-			((System.Collections.IDictionary)StaticField(type, name).GetValue(null)).Clear();
-		}
-
 		/// <summary>The menu, then a tap on ep_1_button (Normal mode), which loads scene 2.</summary>
 		static void TapNormalMode()
 		{
-			// The old world ends first: its objects unsubscribe by the mode they ran in.
-			EngineHost.Reset();
-			ResetProjectStatics();
-			CNJoystick.HostStick(Vector2.zero);
-			EngineHost.Start("DomesticApp");
-			EngineHost.Run(300);
+			MenuTests.StartMenu(frames: 300);
 			EngineHost.Tap("ep_1_button");
 		}
 
