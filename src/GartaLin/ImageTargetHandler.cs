@@ -6,8 +6,8 @@ namespace GartaLin
 {
 	/// <summary>
 	/// Target handler of the image-target root: one child per entry of the image-target data, named
-	/// after the entry. The n-th image target stands for the object whose FrameMarkerID is n, as
-	/// marker n would, and shows that object's model at its AR scale times the entry's BaseScale.
+	/// after the entry. A found target shows the model named by the entry's trackable (the image's
+	/// name in the dataset) at its AR scale times the entry's BaseScale.
 	/// </summary>
 	public class ImageTargetHandler : BaseTargetHandler
 	{
@@ -17,33 +17,9 @@ namespace GartaLin
 			List<BaseXmlParser._XmlData> dataList = ImageTargetXmlParser.Instance.DataList;
 			for(int i = 0; i < dataList.Count; ++i)
 			{
-				trackingObjDictionary.Add(dataList[i].Name, GetObjectName(i));
+				trackingObjDictionary.Add(dataList[i].Name, ImageTargetXmlParser.GetTrackableName(dataList[i].Name));
 				transform.FindChild(dataList[i].Name).gameObject.SetActive(true);
 			}
-		}
-
-		/// <summary>
-		/// The name of the object whose FrameMarkerID is id, from the app's parsers on the data
-		/// object (the image-target parser's own entries carry no marker id).
-		/// </summary>
-		private string GetObjectName(int id)
-		{
-			foreach(BaseXmlParser parser in GlobalObjectUtilities.DataObject.GetComponents<BaseXmlParser>())
-			{
-				if(parser is ImageTargetXmlParser)
-				{
-					continue;
-				}
-				foreach(BaseXmlParser._XmlData data in parser.DataList)
-				{
-					if(data.FrameMarkerID == id)
-					{
-						return data.Name;
-					}
-				}
-			}
-			Debug.LogError("GartaLin.ImageTargetHandler.GetObjectName(), no object with FrameMarkerID:" + id);
-			return null;
 		}
 
 		protected override IEnumerator PostTrackingFound(GameObject obj)
