@@ -347,7 +347,7 @@ namespace UnityEngine
 			if (v == null || v is string || v is Object || v is Array || v.GetType().IsValueType) return true;
 			Type t = v.GetType();
 			if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return true;
-			return t.IsSerializable && !(t.Namespace ?? "").StartsWith("System") && !(v is Delegate);
+			return t.IsDefined(typeof(SerializableAttribute), false) && !(t.Namespace ?? "").StartsWith("System") && !(v is Delegate);
 		}
 
 		static object Remap(object v, Dictionary<Object, Object> map)
