@@ -22,7 +22,7 @@ namespace GartaLinHost
 			EngineHost.Start(args[0]);
 			EngineHost.Run(FramesAfterCommand);
 			string line;
-			while (!EngineHost.QuitRequested && (line = Console.ReadLine()) != null)
+			while ((line = Console.ReadLine()) != null)
 			{
 				string[] w = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
 				if (w.Length == 0 || w[0].StartsWith("#")) continue;

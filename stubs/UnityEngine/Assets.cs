@@ -75,16 +75,9 @@ namespace UnityEngine
 		public static Object Load(string path) { return Content.Load(Folder, path, null, cache); }
 		public static Object Load(string path, Type type) { return Content.Load(Folder, path, type, cache); }
 		public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
-		public static Object[] LoadAll(string path, Type type)
-		{
-			string dir = Path.Combine(Folder, path);
-			if (!Directory.Exists(dir)) return new Object[0];
-			return Directory.GetFiles(dir).OrderBy(f => f).Select(f => Content.LoadFile(f, type)).Where(o => o != null).ToArray();
-		}
 		/// <summary>Editor-only in Unity: on a device it returns null.</summary>
 		public static Object LoadAssetAtPath(string path, Type type) { return null; }
 		public static void UnloadAsset(Object o) { }
-		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation(); }
 	}
 
 	/// <summary>An asset bundle is a folder of assets laid out as Resources/ is.</summary>
@@ -104,10 +97,7 @@ namespace UnityEngine
 		}
 		public Object Load(string name) { return Content.Load(folder, name, null, cache); }
 		public Object Load(string name, Type type) { return Content.Load(folder, name, type, cache); }
-		public Object LoadAsset(string name, Type type) { return Load(name, type); }
 		public bool Contains(string name) { return Load(name) != null; }
-		public Object[] LoadAll() { return Directory.GetFiles(folder).OrderBy(f => f).Select(f => Content.LoadFile(f, null)).ToArray(); }
-		public Object[] LoadAll(Type type) { return Directory.GetFiles(folder).OrderBy(f => f).Select(f => Content.LoadFile(f, type)).Where(o => o != null).ToArray(); }
 		public void Unload(bool unloadAllLoadedObjects) { cache.Clear(); }
 	}
 
@@ -115,7 +105,7 @@ namespace UnityEngine
 	/// Reads file:// URLs and paths (relative ones against the content root) at once: a folder is an asset bundle,
 	/// a file gives text and bytes. Other URLs fail: no run reaches a network.
 	/// </summary>
-	public class WWW : IDisposable
+	public class WWW
 	{
 		readonly string path;
 		byte[] data;
@@ -124,7 +114,6 @@ namespace UnityEngine
 		public string error { get; private set; }
 		public bool isDone { get { return true; } }
 		public float progress { get { return 1; } }
-		public int bytesDownloaded { get { return data == null ? 0 : data.Length; } }
 
 		public WWW(string url)
 		{
@@ -138,8 +127,6 @@ namespace UnityEngine
 			else if (File.Exists(path)) data = File.ReadAllBytes(path);
 			else error = "Couldn't open file " + path;
 		}
-		public WWW(string url, WWWForm form) : this(url) { }
-		public WWW(string url, byte[] postData) : this(url) { }
 
 		public static WWW LoadFromCacheOrDownload(string url, int version)
 		{
@@ -147,19 +134,10 @@ namespace UnityEngine
 			if (www.error == null) Caching.cached.Add(url + "#" + version);
 			return www;
 		}
-		public static string EscapeURL(string s) { return Uri.EscapeDataString(s); }
-		public static string UnEscapeURL(string s) { return Uri.UnescapeDataString(s); }
 
 		public string text { get { return data == null ? "" : System.Text.Encoding.UTF8.GetString(data); } }
 		public byte[] bytes { get { return data ?? new byte[0]; } }
 		public AssetBundle assetBundle { get { return bundle; } }
 		public Texture2D texture { get { return new Texture2D { name = Path.GetFileNameWithoutExtension(path ?? "") }; } }
-		public AudioClip audioClip { get { return new AudioClip { name = Path.GetFileNameWithoutExtension(path ?? "") }; } }
-		public void Dispose() { }
-	}
-
-	public class WWWForm
-	{
-		public void AddField(string name, string value) { }
 	}
 }

@@ -11,25 +11,14 @@ namespace UnityEngine
 	{
 		public int width { get; set; } = 1;
 		public int height { get; set; } = 1;
-		public FilterMode filterMode { get; set; }
-		public TextureWrapMode wrapMode { get; set; }
 	}
-	public enum FilterMode { Point, Bilinear, Trilinear }
-	public enum TextureWrapMode { Repeat, Clamp }
-	public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
 	public class Texture2D : Texture
 	{
 		public Texture2D(int w, int h) { width = w; height = h; }
-		public Texture2D(int w, int h, TextureFormat f, bool mipmap) : this(w, h) { }
 		internal Texture2D() { }
-		public Color GetPixel(int x, int y) { return Color.clear; }
-		public void SetPixel(int x, int y, Color c) { }
 		public void Apply() { }
-		public bool LoadImage(byte[] data) { return true; }
-		public byte[] EncodeToPNG() { return new byte[0]; }
 	}
 	public class Font : Object { }
-	public class Mesh : Object { }
 	public class Shader : Object
 	{
 		public static Shader Find(string name) { return new Shader { name = name }; }
@@ -47,9 +36,6 @@ namespace UnityEngine
 		public void SetFloat(string n, float v) { props[n] = v; }
 		public Color GetColor(string n) { object v; return props.TryGetValue(n, out v) && v is Color ? (Color)v : Color.white; }
 		public void SetColor(string n, Color v) { props[n] = v; }
-		public Texture GetTexture(string n) { object v; return props.TryGetValue(n, out v) ? v as Texture : null; }
-		public void SetTexture(string n, Texture t) { props[n] = t; if (n == "_MainTex") mainTexture = t; }
-		public bool HasProperty(string n) { return true; }
 		internal override Object CloneAsset() { return new Material(this) { name = name }; }
 	}
 	public class TextAsset : Object
@@ -65,27 +51,17 @@ namespace UnityEngine
 	{
 		public float length { get; set; } = 1;
 	}
-	public class ScriptableObject : Object
-	{
-		public static T CreateInstance<T>() where T : ScriptableObject, new() { return new T(); }
-	}
 	#endregion
 
 	#region Rendering
-	public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
 	public class Camera : Behaviour
 	{
 		public float fieldOfView = 60;
 		public float nearClipPlane = 0.3f, farClipPlane = 1000;
 		public float depth;
-		public int cullingMask = -1;
 		public bool orthographic;
 		public float orthographicSize = 5;
 		public float aspect = 16f / 9f;
-		public Color backgroundColor;
-		public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
-		public Rect rect = new Rect(0, 0, 1, 1);
-		public RenderTexture targetTexture;
 
 		public static Camera main
 		{
@@ -95,22 +71,11 @@ namespace UnityEngine
 					.FirstOrDefault(c => c != null && c.enabled);
 			}
 		}
-		public static Camera[] allCameras { get { return Object.FindObjectsOfType(typeof(Camera)).Cast<Camera>().Where(c => c.enabled).ToArray(); } }
 		public Ray ScreenPointToRay(Vector3 p) { return new Ray(transform.position, transform.forward); }
-		public Vector3 WorldToScreenPoint(Vector3 p) { return new Vector3(Screen.width / 2f, Screen.height / 2f, Vector3.Distance(p, transform.position)); }
-		public Vector3 ScreenToWorldPoint(Vector3 p) { return transform.position + transform.forward * p.z; }
-		public Vector3 WorldToViewportPoint(Vector3 p) { return new Vector3(0.5f, 0.5f, Vector3.Distance(p, transform.position)); }
-		public Vector3 ViewportToWorldPoint(Vector3 p) { return transform.position + transform.forward * p.z; }
-		public Ray ViewportPointToRay(Vector3 p) { return new Ray(transform.position, transform.forward); }
-		public void Render() { }
 	}
-	public class RenderTexture : Texture { }
-	public enum LightType { Spot, Directional, Point }
 	public class Light : Behaviour
 	{
-		public LightType type = LightType.Directional;
 		public Color color = Color.white;
-		public float intensity = 1;
 		public float range = 10;
 	}
 	public class Skybox : Behaviour { public Material material; }
@@ -118,24 +83,9 @@ namespace UnityEngine
 	{
 		Material[] mats = { new Material() };
 		public bool enabled { get; set; } = true;
-		public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
 		public Material material { get { return mats[0]; } set { mats[0] = value; } }
-		public Material sharedMaterial { get { return mats[0]; } set { mats[0] = value; } }
-		public Material[] materials { get { return mats; } set { mats = value; } }
-		public Material[] sharedMaterials { get { return mats; } set { mats = value; } }
-		public bool castShadows { get; set; }
-		public bool receiveShadows { get; set; }
-		public Bounds bounds { get { return new Bounds(transform.position, Vector3.one); } }
 	}
 	public class MeshRenderer : Renderer { }
-	public class SkinnedMeshRenderer : Renderer { public Mesh sharedMesh; }
-	public class ParticleSystem : Component
-	{
-		public bool isPlaying { get; private set; }
-		public void Play() { isPlaying = true; }
-		public void Stop() { isPlaying = false; }
-	}
-	public class MeshFilter : Component { public Mesh mesh, sharedMesh; }
 	public class Projector : Behaviour
 	{
 		public float fieldOfView = 60;
@@ -143,7 +93,6 @@ namespace UnityEngine
 		public float nearClipPlane = 0.1f, farClipPlane = 100;
 		public bool orthographic;
 		public float orthographicSize = 10;
-		public int ignoreLayers;
 		public Material material;
 	}
 	#endregion
@@ -152,13 +101,8 @@ namespace UnityEngine
 	public class Collider : Component
 	{
 		public bool enabled { get; set; } = true;
-		public bool isTrigger { get; set; }
-		public Bounds bounds { get { return new Bounds(transform.position, Vector3.one); } }
 	}
 	public class BoxCollider : Collider { public Vector3 center, size = Vector3.one; }
-	public class SphereCollider : Collider { public Vector3 center; public float radius = 0.5f; }
-	public class CapsuleCollider : Collider { public Vector3 center; public float radius = 0.5f, height = 2; }
-	public class MeshCollider : Collider { public Mesh sharedMesh; }
 	[Flags] public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
 	/// <summary>Moves by the motion it is given; the ground is y = 0 in world space.</summary>
 	public class CharacterController : Collider
@@ -178,16 +122,6 @@ namespace UnityEngine
 			collisionFlags = isGrounded ? CollisionFlags.Below : CollisionFlags.None;
 			return collisionFlags;
 		}
-		public bool SimpleMove(Vector3 speed) { Move(speed * Time.deltaTime + Physics.gravity * Time.deltaTime); return isGrounded; }
-	}
-	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
-	public class Rigidbody : Component
-	{
-		public Vector3 velocity, angularVelocity;
-		public float mass = 1, drag, angularDrag;
-		public bool isKinematic, useGravity = true;
-		public void AddForce(Vector3 f) { AddForce(f, ForceMode.Force); }
-		public void AddForce(Vector3 f, ForceMode mode) { velocity += f / mass; }
 	}
 	#endregion
 
@@ -207,9 +141,7 @@ namespace UnityEngine
 		public string name { get { return clipValue.name; } }
 		public float length { get { return clipValue.length; } }
 		public float time { get; set; }
-		public float normalizedTime { get { return length > 0 ? time / length : 1; } set { time = value * length; } }
 		public float speed { get; set; } = 1;
-		public float weight { get; set; }
 		public bool enabled { get; set; }
 		public int layer { get; set; }
 		public WrapMode wrapMode { get; set; }
@@ -253,7 +185,6 @@ namespace UnityEngine
 			(states ?? (states = new List<AnimationState>())).RemoveAll(s => s.name == name);
 			states.Add(new AnimationState { clipValue = clip, wrapMode = clip.wrapMode });
 		}
-		public void RemoveClip(string name) { States.RemoveAll(s => s.name == name); }
 		public bool isPlaying { get { return playing != null; } }
 		public bool IsPlaying(string name) { return playing != null && playing.name == name; }
 		/// <summary>The clip now playing, or null.</summary>
@@ -288,8 +219,6 @@ namespace UnityEngine
 		}
 		public void Stop() { if (playing != null) playing.enabled = false; playing = null; queued.Clear(); }
 		public void Stop(string name) { if (IsPlaying(name)) Stop(); }
-		public void Rewind() { if (playing != null) playing.time = 0; }
-		public void Sample() { }
 
 		void Start(AnimationState s)
 		{
@@ -313,14 +242,12 @@ namespace UnityEngine
 	#endregion
 
 	#region Sound
-	public enum AudioRolloffMode { Logarithmic, Linear, Custom }
 	/// <summary>Holds its clip and whether it plays; a clip plays for its length.</summary>
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
 		public float volume = 1, pitch = 1, panLevel = 1, pan, minDistance = 1, maxDistance = 500;
-		public bool loop, mute, playOnAwake = true;
-		public AudioRolloffMode rolloffMode;
+		public bool loop, mute;
 		float remaining;
 		/// <summary>The last clip started, by Play or PlayOneShot.</summary>
 		public AudioClip LastPlayed { get; private set; }
@@ -331,62 +258,19 @@ namespace UnityEngine
 		public void PlayOneShot(AudioClip c) { if (c != null) { LastPlayed = c; remaining = Math.Max(remaining, c.length); } }
 		public void PlayOneShot(AudioClip c, float volumeScale) { PlayOneShot(c); }
 		public void Stop() { remaining = 0; }
-		public void Pause() { remaining = 0; }
-		public static void PlayClipAtPoint(AudioClip c, Vector3 position) { Debug.Log("AudioSource.PlayClipAtPoint: " + (c == null ? "null" : c.name)); }
 		internal override void EngineUpdate()
 		{
 			if (remaining > 0 && !loop) remaining -= Time.deltaTime;
 		}
 	}
-	public class AudioListener : Behaviour
-	{
-		public static float volume { get; set; } = 1;
-		public static bool pause { get; set; }
-	}
 	#endregion
 
 	#region GUI
-	public class GUIStyle
-	{
-		public GUIStyle() { }
-		public GUIStyle(GUIStyle other) { }
-		public int fontSize;
-		public FontStyle fontStyle;
-		public TextAnchor alignment;
-		public bool wordWrap;
-	}
-	public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
-	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-	public class GUIContent
-	{
-		public string text;
-		public GUIContent() { }
-		public GUIContent(string text) { this.text = text; }
-	}
 	/// <summary>Nothing is drawn: OnGUI is never called by the stand-in.</summary>
 	public static class GUI
 	{
 		public delegate void WindowFunction(int id);
-		public static Color color { get; set; } = Color.white;
-		public static Color contentColor { get; set; } = Color.white;
-		public static Color backgroundColor { get; set; } = Color.white;
-		public static int depth { get; set; }
-		public static bool enabled { get; set; } = true;
-		public static Matrix4x4 matrix { get; set; }
 		public static Rect ModalWindow(int id, Rect rect, WindowFunction func, string text) { return rect; }
-		public static Rect Window(int id, Rect rect, WindowFunction func, string text) { return rect; }
-		public static void Label(Rect r, string text) { }
-		public static void Label(Rect r, string text, GUIStyle style) { }
-		public static bool Button(Rect r, string text) { return false; }
-		public static bool Button(Rect r, string text, GUIStyle style) { return false; }
-		public static void Box(Rect r, string text) { }
-		public static void DrawTexture(Rect r, Texture t) { }
-		public static void DragWindow() { }
-	}
-	public struct Matrix4x4
-	{
-		public static Matrix4x4 identity { get { return new Matrix4x4(); } }
-		public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s) { return new Matrix4x4(); }
 	}
 	#endregion
 }

@@ -17,7 +17,6 @@ namespace UnityEngine
 		public static readonly List<string> OpenedUrls = new List<string>();
 		/// <summary>Whether Debug lines go to standard output too (the host's; tests keep them in Log only).</summary>
 		public static bool Echo;
-		public static bool QuitRequested;
 		/// <summary>The thread that runs the frames.</summary>
 		public static System.Threading.Thread MainThread = System.Threading.Thread.CurrentThread;
 
@@ -41,7 +40,6 @@ namespace UnityEngine
 			Time.timeScale = 1;
 			Log.Clear();
 			OpenedUrls.Clear();
-			QuitRequested = false;
 		}
 
 		/// <summary>
@@ -87,7 +85,7 @@ namespace UnityEngine
 
 		public static void Run(int frames)
 		{
-			for (int i = 0; i < frames && !QuitRequested; i++) World.Frame();
+			for (int i = 0; i < frames; i++) World.Frame();
 		}
 
 		static Vector2 Center { get { return new Vector2(Screen.width / 2f, Screen.height / 2f); } }

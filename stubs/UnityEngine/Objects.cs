@@ -16,7 +16,6 @@ namespace UnityEngine
 
 		public virtual string name { get { return objectName; } set { objectName = value ?? ""; } }
 		public int GetInstanceID() { return instanceId; }
-		public HideFlags hideFlags { get; set; }
 
 		public static bool operator ==(Object a, Object b)
 		{
@@ -65,9 +64,7 @@ namespace UnityEngine
 		internal virtual Object CloneAsset() { Object o = (Object)MemberwiseClone(); return o; }
 	}
 
-	public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSave = 4, NotEditable = 8, HideAndDontSave = 13 }
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-	public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
 
 	public sealed class GameObject : Object
 	{
@@ -108,7 +105,6 @@ namespace UnityEngine
 				return p == null ? World.roots.Contains(this) : p.gameObject.activeInHierarchy;
 			}
 		}
-		public bool CompareTag(string t) { return tag == t; }
 
 		public void SetActive(bool value)
 		{
@@ -116,11 +112,6 @@ namespace UnityEngine
 			bool before = activeInHierarchy;
 			activeSelfValue = value;
 			World.ActiveChanged(this, before);
-		}
-		public void SetActiveRecursively(bool value)
-		{
-			foreach (Transform t in transformValue.Subtree()) t.gameObject.activeSelfValue = value;
-			World.ActiveChanged(this, !value && !isAsset);
 		}
 
 		public Component AddComponent(Type t)
@@ -153,15 +144,6 @@ namespace UnityEngine
 		}
 		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren(typeof(T), false).Cast<T>().ToArray(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return GetComponentsInChildren(typeof(T), includeInactive).Cast<T>().ToArray(); }
-		public T GetComponentInParent<T>()
-		{
-			for (Transform p = transformValue; p != null; p = p.parent)
-			{
-				Component c = p.gameObject.GetComponent(typeof(T));
-				if (c != null) return (T)(object)c;
-			}
-			return default(T);
-		}
 
 		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
@@ -183,17 +165,6 @@ namespace UnityEngine
 			if (!received && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
-		public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, object value) { BroadcastMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
-		public void BroadcastMessage(string methodName, object value, SendMessageOptions options)
-		{
-			bool received = false;
-			foreach (Transform t in transformValue.Subtree().ToList())
-				if (t.gameObject.activeInHierarchy) received |= World.Deliver(t.gameObject, methodName, value);
-			if (!received && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError("SendMessage " + methodName + " has no receiver!");
-		}
 
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Camera camera { get { return GetComponent<Camera>(); } }
@@ -201,7 +172,6 @@ namespace UnityEngine
 		public Collider collider { get { return GetComponent<Collider>(); } }
 		public Animation animation { get { return GetComponent<Animation>(); } }
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
-		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 
 		public static GameObject Find(string name)
 		{
@@ -218,16 +188,6 @@ namespace UnityEngine
 			}
 			return World.AllObjects(false).FirstOrDefault(g => g.name == name);
 		}
-		public static GameObject FindWithTag(string tag) { return World.AllObjects(false).FirstOrDefault(g => g.tag == tag); }
-		public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
-		public static GameObject[] FindGameObjectsWithTag(string tag) { return World.AllObjects(false).Where(g => g.tag == tag).ToArray(); }
-		public static GameObject CreatePrimitive(PrimitiveType type)
-		{
-			GameObject go = new GameObject(type.ToString());
-			go.AddComponent<MeshRenderer>();
-			go.AddComponent<BoxCollider>();
-			return go;
-		}
 	}
 
 	public class Component : Object
@@ -237,7 +197,6 @@ namespace UnityEngine
 		public Transform transform { get { return gameObjectValue.transform; } }
 		public override string name { get { return gameObjectValue.name; } set { gameObjectValue.name = value; } }
 		public string tag { get { return gameObjectValue.tag; } set { gameObjectValue.tag = value; } }
-		public bool CompareTag(string t) { return gameObjectValue.tag == t; }
 
 		public Component GetComponent(Type t) { return gameObjectValue.GetComponent(t); }
 		public T GetComponent<T>() { return gameObjectValue.GetComponent<T>(); }
@@ -249,7 +208,6 @@ namespace UnityEngine
 		public T[] GetComponentsInChildren<T>() { return gameObjectValue.GetComponentsInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return gameObjectValue.GetComponentsInChildren<T>(includeInactive); }
 		public Component[] GetComponentsInChildren(Type t, bool includeInactive) { return gameObjectValue.GetComponentsInChildren(t, includeInactive); }
-		public T GetComponentInParent<T>() { return gameObjectValue.GetComponentInParent<T>(); }
 
 		public void SendMessage(string m) { gameObjectValue.SendMessage(m); }
 		public void SendMessage(string m, object v) { gameObjectValue.SendMessage(m, v); }
@@ -259,9 +217,6 @@ namespace UnityEngine
 		public void SendMessageUpwards(string m, object v) { gameObjectValue.SendMessageUpwards(m, v); }
 		public void SendMessageUpwards(string m, SendMessageOptions o) { gameObjectValue.SendMessageUpwards(m, o); }
 		public void SendMessageUpwards(string m, object v, SendMessageOptions o) { gameObjectValue.SendMessageUpwards(m, v, o); }
-		public void BroadcastMessage(string m) { gameObjectValue.BroadcastMessage(m); }
-		public void BroadcastMessage(string m, object v) { gameObjectValue.BroadcastMessage(m, v); }
-		public void BroadcastMessage(string m, object v, SendMessageOptions o) { gameObjectValue.BroadcastMessage(m, v, o); }
 
 		public Renderer renderer { get { return gameObjectValue.renderer; } }
 		public Camera camera { get { return gameObjectValue.camera; } }
@@ -269,7 +224,6 @@ namespace UnityEngine
 		public Collider collider { get { return gameObjectValue.collider; } }
 		public Animation animation { get { return gameObjectValue.animation; } }
 		public AudioSource audio { get { return gameObjectValue.audio; } }
-		public Rigidbody rigidbody { get { return gameObjectValue.rigidbody; } }
 
 		/// <summary>Per-frame work of an engine component (animation, sound); none by default.</summary>
 		internal virtual void EngineUpdate() { }
@@ -295,7 +249,6 @@ namespace UnityEngine
 
 	public class MonoBehaviour : Behaviour
 	{
-		public bool useGUILayout = true;
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return World.StartCoroutine(this, routine, null); }
 		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
@@ -310,15 +263,10 @@ namespace UnityEngine
 			object res = m.Invoke(this, m.GetParameters().Length == 0 ? null : new[] { value });
 			return World.StartCoroutine(this, res as IEnumerator, methodName);
 		}
-		public Coroutine StartCoroutine_Auto(IEnumerator routine) { return StartCoroutine(routine); }
 		public void StopCoroutine(string methodName) { World.StopCoroutines(this, methodName); }
 		public void StopCoroutine(IEnumerator routine) { World.StopCoroutines(this, routine); }
 		public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
 		public void StopAllCoroutines() { World.StopCoroutines(this, (string)null); }
-		public void Invoke(string methodName, float time) { StartCoroutine(World.Invoke(this, methodName, time, -1)); }
-		public void InvokeRepeating(string methodName, float time, float rate) { StartCoroutine(World.Invoke(this, methodName, time, rate)); }
-		public void CancelInvoke() { World.StopCoroutines(this, "#invoke"); }
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public class YieldInstruction { }
@@ -339,8 +287,6 @@ namespace UnityEngine
 		internal float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
 
 	public class Transform : Component, IEnumerable
 	{
@@ -395,11 +341,6 @@ namespace UnityEngine
 			return t;
 		}
 		public Transform FindChild(string path) { return Find(path); }
-		public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t.parentValue) if (t == p) return true; return false; }
-		public void DetachChildren() { foreach (Transform c in children.ToList()) c.parent = null; }
-		public int GetSiblingIndex() { return parentValue == null ? 0 : parentValue.children.IndexOf(this); }
-		public void SetAsFirstSibling() { if (parentValue != null) { parentValue.children.Remove(this); parentValue.children.Insert(0, this); } }
-		public void SetAsLastSibling() { if (parentValue != null) { parentValue.children.Remove(this); parentValue.children.Add(this); } }
 		internal IEnumerable<Transform> Subtree()
 		{
 			yield return this;
@@ -432,29 +373,6 @@ namespace UnityEngine
 			Vector3 s = lossyScale;
 			return new Vector3(Div(v.x, s.x), Div(v.y, s.y), Div(v.z, s.z));
 		}
-		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-		public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
-		public void Translate(Vector3 d) { Translate(d, Space.Self); }
-		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
-		public void Translate(Vector3 d, Space space) { position += space == Space.Self ? rotation * d : d; }
-		public void Rotate(Vector3 euler) { Rotate(euler, Space.Self); }
-		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
-		public void Rotate(Vector3 euler, Space space)
-		{
-			Quaternion q = Quaternion.Euler(euler);
-			if (space == Space.Self) localRotation = localRotation * q;
-			else rotation = q * rotation;
-		}
-		public void Rotate(Vector3 axis, float angle) { localRotation = localRotation * Quaternion.AngleAxis(angle, axis); }
-		public void RotateAround(Vector3 point, Vector3 axis, float angle)
-		{
-			Quaternion q = Quaternion.AngleAxis(angle, axis);
-			position = point + q * (position - point);
-			rotation = q * rotation;
-		}
-		public void LookAt(Transform target) { LookAt(target.position); }
-		public void LookAt(Vector3 worldPosition) { rotation = Quaternion.LookRotation(worldPosition - position); }
-		public void LookAt(Vector3 worldPosition, Vector3 up) { LookAt(worldPosition); }
 	}
 
 	public enum Space { World, Self }

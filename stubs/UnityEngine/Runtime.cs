@@ -13,17 +13,12 @@ namespace UnityEngine
 		public static float timeScale = 1;
 		public static int frameCount { get; internal set; }
 		public static float deltaTime { get { return FrameLength * timeScale; } }
-		public static float unscaledDeltaTime { get { return FrameLength; } }
-		public static float smoothDeltaTime { get { return deltaTime; } }
-		public static float fixedDeltaTime { get { return FrameLength; } set { } }
 		public static float time { get { return frameCount * FrameLength; } }
-		public static float timeSinceLevelLoad { get { return (frameCount - Application.levelStartFrame) * FrameLength; } }
 		public static float realtimeSinceStartup { get { return frameCount * FrameLength; } }
 	}
 
 	public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
 	public enum LogType { Error, Assert, Warning, Log, Exception }
-	public enum ThreadPriority { Low, BelowNormal, Normal, High }
 	public enum SystemLanguage
 	{
 		Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian, Faroese,
@@ -39,19 +34,10 @@ namespace UnityEngine
 		internal static List<string> levels = new List<string>();
 		internal static string levelsFolder;
 		internal static int pendingLevel = -1;
-		internal static int levelStartFrame;
 		internal static string persistentPath;
 
 		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
-		public static bool isEditor { get { return false; } }
 		public static bool isPlaying { get { return true; } }
-		public static bool isMobilePlatform { get { return true; } }
-		public static string unityVersion { get { return "4.6.0f3"; } }
-		public static int targetFrameRate { get; set; }
-		public static bool runInBackground { get; set; }
-		public static ThreadPriority backgroundLoadingPriority { get; set; }
-		public static SystemLanguage systemLanguage { get { return SystemLanguage.English; } }
-		public static string dataPath { get { return Content.Root; } }
 		public static string streamingAssetsPath { get { return Path.Combine(Content.Root, "StreamingAssets"); } }
 		public static string persistentDataPath
 		{
@@ -65,11 +51,8 @@ namespace UnityEngine
 				return persistentPath;
 			}
 		}
-		public static string temporaryCachePath { get { return persistentDataPath; } }
 		public static int loadedLevel { get; internal set; } = -1;
 		public static string loadedLevelName { get; internal set; } = "";
-		public static int levelCount { get { return levels.Count; } }
-		public static bool isLoadingLevel { get { return pendingLevel >= 0; } }
 
 		public static void LoadLevel(int index)
 		{
@@ -86,8 +69,6 @@ namespace UnityEngine
 			if (i < 0) { Debug.LogError("Level '" + name + "' (-1) couldn't be loaded because it has not been added to the build settings."); return; }
 			pendingLevel = i;
 		}
-		public static AsyncOperation LoadLevelAsync(int index) { LoadLevel(index); return new AsyncOperation(); }
-		public static AsyncOperation LoadLevelAsync(string name) { LoadLevel(name); return new AsyncOperation(); }
 
 		/// <summary>At the end of a frame: the scene's objects end (but persistent ones) and the next scene is built.</summary>
 		internal static void LoadPendingLevel()
@@ -100,7 +81,6 @@ namespace UnityEngine
 			View.BuildScene(Path.Combine(levelsFolder, index + "_" + levels[index] + ".prefab"));
 			loadedLevel = index;
 			loadedLevelName = levels[index];
-			levelStartFrame = Time.frameCount;
 			foreach (MonoBehaviour b in World.ActiveBehaviours().ToList()) World.Call(b, "OnLevelWasLoaded", index);
 		}
 
@@ -109,7 +89,6 @@ namespace UnityEngine
 			EngineHost.OpenedUrls.Add(url);
 			Debug.Log("Application.OpenURL: " + url);
 		}
-		public static void Quit() { EngineHost.QuitRequested = true; Debug.Log("Application.Quit"); }
 		public static void RegisterLogCallback(LogCallback handler) { logCallback = handler; }
 		public static void RegisterLogCallbackThreaded(LogCallback handler) { logCallbackThreaded = handler; }
 		/// <summary>Nothing is rendered: the shot is a blank 1x1 PNG file under persistentDataPath.</summary>
@@ -134,8 +113,6 @@ namespace UnityEngine
 		public static void LogException(Exception e) { Write(LogType.Exception, e); }
 		public static void DrawLine(Vector3 a, Vector3 b) { }
 		public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
-		public static void DrawRay(Vector3 a, Vector3 d) { }
-		public static void Break() { }
 
 		static void Write(LogType type, object message)
 		{
@@ -162,7 +139,6 @@ namespace UnityEngine
 
 	public struct Touch
 	{
-		public int fingerId { get; internal set; }
 		public Vector2 position { get; internal set; }
 		public Vector2 deltaPosition { get; internal set; }
 		public float deltaTime { get { return Time.deltaTime; } }
@@ -194,13 +170,8 @@ namespace UnityEngine
 		public static bool GetMouseButtonDown(int b) { return b == 0 && current.down; }
 		public static bool GetMouseButtonUp(int b) { return b == 0 && current.up; }
 		public static bool GetKeyDown(KeyCode k) { return k != KeyCode.None && current.key == k; }
-		public static bool GetKey(KeyCode k) { return GetKeyDown(k); }
-		public static bool GetKeyUp(KeyCode k) { return false; }
 		public static bool GetKeyDown(string k) { return false; }
-		public static bool GetButtonDown(string b) { return false; }
 		public static float GetAxis(string name) { float v; return axes.TryGetValue(name, out v) ? v : 0; }
-		public static bool anyKeyDown { get { return current.key != KeyCode.None || current.down; } }
-		public static bool multiTouchEnabled { get; set; }
 		public static int touchCount { get { return current.down || current.held || current.up ? 1 : 0; } }
 		public static Touch[] touches { get { return touchCount == 0 ? new Touch[0] : new[] { GetTouch(0) }; } }
 		public static Touch GetTouch(int i)
@@ -222,13 +193,11 @@ namespace UnityEngine
 		public float distance { get; internal set; }
 		public Collider collider { get; internal set; }
 		public Transform transform { get { return collider == null ? null : collider.transform; } }
-		public Rigidbody rigidbody { get { return collider == null ? null : collider.GetComponent<Rigidbody>(); } }
 	}
 
 	/// <summary>No physics is simulated: a ray hits the collider that the host's tap names, while the tap lasts.</summary>
 	public static class Physics
 	{
-		public static Vector3 gravity = new Vector3(0, -9.81f, 0);
 		public static bool Raycast(Ray ray, out RaycastHit hit) { return Raycast(ray, out hit, float.PositiveInfinity, -1); }
 		public static bool Raycast(Ray ray, out RaycastHit hit, float distance) { return Raycast(ray, out hit, distance, -1); }
 		public static bool Raycast(Ray ray, out RaycastHit hit, float distance, int layerMask)
@@ -243,31 +212,12 @@ namespace UnityEngine
 		}
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float distance) { return Raycast(new Ray(origin, direction), out hit, distance, -1); }
 		public static bool Raycast(Vector3 origin, Vector3 direction, float distance) { RaycastHit h; return Raycast(new Ray(origin, direction), out h, distance, -1); }
-		public static RaycastHit[] RaycastAll(Ray ray) { RaycastHit h; return Raycast(ray, out h) ? new[] { h } : new RaycastHit[0]; }
 	}
 
-	public struct LayerMask
-	{
-		public int value;
-		public static implicit operator int(LayerMask m) { return m.value; }
-		public static implicit operator LayerMask(int v) { return new LayerMask { value = v }; }
-		static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
-		public static int NameToLayer(string name) { int i = Array.IndexOf(names, name); return i; }
-		public static string LayerToName(int layer) { return layer >= 0 && layer < names.Length ? names[layer] : ""; }
-	}
-
-	public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation, Landscape = 3 }
 	public static class Screen
 	{
 		public static int width { get { return 1280; } }
 		public static int height { get { return 720; } }
-		public static float dpi { get { return 320; } }
-		public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
-		public static int sleepTimeout { get; set; }
-		public static bool autorotateToPortrait { get; set; }
-		public static bool autorotateToPortraitUpsideDown { get; set; }
-		public static bool autorotateToLandscapeLeft { get; set; }
-		public static bool autorotateToLandscapeRight { get; set; }
 	}
 
 	public enum AndroidActivityIndicatorStyle { DontShow = -1, Large = 0, InversedLarge = 1, Small = 2, InversedSmall = 3 }
@@ -278,7 +228,6 @@ namespace UnityEngine
 		public static void SetActivityIndicatorStyle(AndroidActivityIndicatorStyle style) { }
 		public static void StartActivityIndicator() { activityIndicatorShown = true; }
 		public static void StopActivityIndicator() { activityIndicatorShown = false; }
-		public static void Vibrate() { }
 	}
 
 	/// <summary>Keeps, for this run, the versions of the URLs loaded through WWW.LoadFromCacheOrDownload.</summary>
@@ -294,7 +243,6 @@ namespace UnityEngine
 	public static class RenderSettings
 	{
 		public static bool fog { get; set; } = true;
-		public static Color ambientLight { get; set; }
 		public static Material skybox { get; set; }
 	}
 
@@ -349,12 +297,4 @@ namespace UnityEngine
 	}
 	public sealed class HideInInspector : Attribute { }
 	public sealed class SerializeField : Attribute { }
-	public sealed class ExecuteInEditMode : Attribute { }
-	public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menu) { } }
-	public sealed class TooltipAttribute : Attribute { public TooltipAttribute(string t) { } }
-	public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string t) { } }
-	public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
-	public sealed class SpaceAttribute : Attribute { public SpaceAttribute() { } public SpaceAttribute(float h) { } }
-	public sealed class MultilineAttribute : Attribute { }
-	public sealed class ContextMenu : Attribute { public ContextMenu(string name) { } }
 }

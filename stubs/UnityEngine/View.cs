@@ -159,7 +159,6 @@ namespace UnityEngine
 				float Get(int i) { return i < v.Length ? v[i] : 0; }
 				if (type == typeof(Vector2)) return new Vector2(Get(0), Get(1));
 				if (type == typeof(Vector3)) return new Vector3(Get(0), Get(1), Get(2));
-				if (type == typeof(Vector4)) return new Vector4(Get(0), Get(1), Get(2), Get(3));
 				if (type == typeof(Color)) return new Color(Get(0), Get(1), Get(2), v.Length > 3 ? v[3] : 1);
 				if (type == typeof(Quaternion)) return Quaternion.Euler(Get(0), Get(1), Get(2));
 				if (type == typeof(Rect)) return new Rect(Get(0), Get(1), Get(2), Get(3));

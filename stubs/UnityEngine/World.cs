@@ -227,7 +227,6 @@ namespace UnityEngine
 			if (co.waitFor is WaitForSeconds) return Time.time >= co.resumeTime - 1e-4f;
 			if (co.waitFor is Coroutine) return ((Coroutine)co.waitFor).done;
 			if (co.waitFor is WWW) return ((WWW)co.waitFor).isDone;
-			if (co.waitFor is AsyncOperation) return ((AsyncOperation)co.waitFor).isDone;
 			return true;
 		}
 
@@ -252,15 +251,6 @@ namespace UnityEngine
 				if (co.owner == owner && co.routine == routine) co.done = true;
 		}
 
-		internal static IEnumerator Invoke(MonoBehaviour owner, string name, float time, float rate)
-		{
-			yield return new WaitForSeconds(time);
-			do
-			{
-				Call(owner, name);
-				if (rate >= 0) yield return new WaitForSeconds(rate);
-			} while (rate >= 0);
-		}
 		#endregion
 
 		/// <summary>One frame: Start, Update, coroutines, LateUpdate, engine components, destroys, level loads.</summary>
@@ -375,11 +365,5 @@ namespace UnityEngine
 			return clone;
 		}
 		#endregion
-	}
-
-	public class AsyncOperation : YieldInstruction
-	{
-		public bool isDone { get; internal set; } = true;
-		public float progress { get { return isDone ? 1 : 0; } }
 	}
 }
