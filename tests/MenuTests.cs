@@ -37,7 +37,7 @@ namespace GartaLinTests
 		/// The project keeps its parsed data and flags in statics, as a fresh app process would start them;
 		/// the settings of the run are set here, then the menu is started and its start-up run.
 		/// </summary>
-		internal static void StartMenu(SystemLanguage language = SystemLanguage.English, string productConfigXmlUrl = ProductConfigXmlUrl, int frames = 200)
+		internal static void StartMenu(SystemLanguage language = SystemLanguage.English, string productConfigXmlUrl = ProductConfigXmlUrl, int frames = 200, string product = "DomesticApp")
 		{
 			EngineHost.Reset();
 			ClearStatic(typeof(ProductConfigXmlParser), "IndexDictionary");
@@ -57,7 +57,7 @@ namespace GartaLinTests
 			GlobalObjectUtilities.JigsawMode = false;
 			GartaLinConfig.mySystemLanauage = language;
 			GartaLinConfig.ProductConfigXmlUrl = productConfigXmlUrl;
-			EngineHost.Start("DomesticApp");
+			EngineHost.Start(product);
 			EngineHost.Run(frames);
 		}
 
