@@ -229,8 +229,9 @@ namespace InsectsApp
 				if(magnitudeLevel > 0)
 				{
 					// Landing is stopped first so the two coroutines never move the height in
-					// opposite directions.
+					// opposite directions, and a running Fly so that one climbs at a time.
 					StopCoroutine("Landing");
+					StopCoroutine("Fly");
 					StartCoroutine("Fly");
 					
 					GartaLinUtilities.PlayerSetupObj.GetComponent<Controller3DEx>().movementSpeed = movementSpeed;
