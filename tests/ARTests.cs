@@ -25,7 +25,7 @@ namespace GartaLinTests
 			EngineHost.Run(400);
 		}
 
-		static GameObject Find(string path)
+		internal static GameObject Find(string path)
 		{
 			GameObject go = EngineHost.Find(path);
 			Assert.True(go != null, "no object " + path);
