@@ -1,0 +1,164 @@
+namespace BirdsApp
+{
+	using UnityEngine;
+	using System;
+	using System.Collections;
+	using System.Collections.Generic;
+	using System.Xml;
+	using GartaLin;
+	using PictureBook;
+
+	/// <summary>
+	/// Parses the bird configuration into BirdData entries.
+	/// </summary>
+	public class BirdsXmlParser : PictureBookXmlParser
+	{
+		public class BirdData : XmlData
+		{
+			public AnimationSpeed AniSpeed;
+			
+			public BirdData(string name, int markerID
+				, _XmlData.ShadowProperty shadow
+			    , PictureBookXmlParser.XmlData.Motion motion
+				, _XmlData.ScaleProperty scaleProperty
+				, AnimationSpeed speed) : base(name, markerID, shadow, scaleProperty, PictureBookConfig._Category.Birds, motion) 
+			{
+				AniSpeed = speed;
+			}
+		}
+		/// <summary>
+		/// Per-animation speeds; values stay 0 when missing or unparsable.
+		/// </summary>
+		public class AnimationSpeed
+		{
+			public float Roar;
+		}
+
+		static BaseXmlParser		instance;
+		public static BaseXmlParser Instance
+		{
+			get
+			{
+				return instance;
+			}
+		}
+
+		protected override void Awake ()
+		{
+			base.Awake();
+
+			// Set after base.Awake, so Instance is null until this object wakes.
+			instance = this;
+		}
+
+		protected override string GetFileName ()
+		{
+			return "BirdsConfigurations.xml";
+		}
+
+		protected override IEnumerator ParseXml ()
+		{
+			Debug.LogWarning("----------BirdsXmlParser.Parse()----------");
+			// Parsing runs once; a second run reuses the existing list and only marks it done.
+			if(DataList == null)
+			{
+				DataList = new List<_XmlData>();
+			}
+			else
+			{
+				ParsingDone = true;
+				yield break;
+			}
+			
+			XmlDocument doc = new XmlDocument();
+			WWW www = new WWW(xmlPath);
+			yield return www;
+			doc.LoadXml(www.text);
+			
+			XmlNodeList rootList = doc.GetElementsByTagName("Object");
+			if(rootList.Count <= 0)
+			{
+				Debug.LogError("XML/BirdsConfigurations has wrong format");
+			} // if~else
+			else
+			{
+				for(int i = 0; i < rootList.Count; ++i)
+				{
+					// Yields once per entry to spread the parsing over frames.
+					yield return null;
+					
+					XmlNode root = rootList[i];
+					string key = null;
+					AnimationSpeed speed = null;
+					// Stays -1 if FrameMarkerID is missing or unparsable.
+					int markerID = -1;
+					_XmlData.ScaleProperty scaleProperty = null;
+					XmlData.Motion motion = XmlData.Motion.Unknown;
+					_XmlData.ShadowProperty shadow = null;
+					
+					foreach(XmlNode childNode in root.ChildNodes)
+					{
+						if(childNode.Name == "Name")
+						{
+							key = childNode.InnerText;
+						}
+						else if(childNode.Name == "FrameMarkerID")
+						{
+							int.TryParse(childNode.InnerText, out markerID);
+						}
+						else if(childNode.Name == "Shadow")
+						{
+							shadow = ParseShadowProperty (childNode.ChildNodes);
+						}
+						else if(childNode.Name == "AnimationSpeed")
+						{
+							speed = new AnimationSpeed();
+							XmlNodeList nodeList = childNode.ChildNodes;
+							for(int j = 0; j < nodeList.Count; ++j)
+							{
+								XmlNode node = nodeList[j];
+								if(node.Name == "Roar")
+								{
+									float.TryParse(node.InnerText, out speed.Roar);
+								}
+							} // for j
+						}
+						else if (childNode.Name == "Scale")
+						{
+							scaleProperty = ParseScaleProperty (childNode.ChildNodes);
+						}
+						else if (childNode.Name == "MotionProperty")
+						{
+							motion = ParseMotion(childNode.InnerText);
+						}
+						else if(childNode.Name == "#comment")
+						{
+							continue;
+						}
+						else
+						{
+							Debug.LogError("childNode.Name:" + childNode.Name);
+						}
+					} // for child
+					
+					DataList.Add(new BirdData(key, markerID
+					                            ,shadow
+					                            , motion
+					                            , scaleProperty
+					                            , speed
+					                            ));
+				} // for i
+
+				if(DataList.Count == 0)
+				{
+					Debug.LogError("There is no Titles");
+				}
+			} // if rootList.Count > 0
+			
+			Debug.LogWarning("++++++++++BirdsXmlParser.Parse() Done++++++++++");
+
+			// Set even on a wrong format, so waiters proceed with an empty list.
+			ParsingDone = true;
+		}
+	}
+}
