@@ -64,7 +64,7 @@ namespace PictureBook
         xmlDataList = SealifeApp.SealifeXmlParser.Instance.DataList;
       else if(category == PictureBookConfig._Category.Planets)
         xmlDataList = SolarSystem.SolarSystemXmlParser.Instance.DataList;
-      else if(category == PictureBookConfig._Category.Unknown)
+      else if(category == PictureBookConfig._Category.None)
         Debug.LogError(string.Empty);
       else
         Debug.LogError(string.Empty);
