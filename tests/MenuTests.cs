@@ -48,6 +48,13 @@ namespace GartaLinTests
 			LanguageXmlParser.ParsingPhase = 0;
 			ClearStatic(typeof(BaseXmlParser), "dataDictionary");
 			DomesticXmlParser.IdDictionary.Clear();
+			CrittersApp.CrittersXmlParser.IdDictionary.Clear();
+			SealifeApp.SealifeXmlParser.IdDictionary.Clear();
+			BeetlesApp.BeetlesXmlParser.IdDictionary.Clear();
+			InsectsApp.InsectsXmlParser.IdDictionary.Clear();
+			SolarSystem.SolarSystemXmlParser.IdDictionary.Clear();
+			WildApp.WildXmlParser.IdDictionary.Clear();
+			SafariApp.SafariXmlParser.IdDictionary.Clear();
 			ImageTargetXmlParser.IndexDictionary.Clear();
 			SetStatic(typeof(MainMenuHandler), "gartalinAdsShow", false);
 			SetStatic(typeof(IT_GestureEx), "disableUserInteraction", false);
