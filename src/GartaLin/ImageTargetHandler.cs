@@ -5,8 +5,8 @@ using UnityEngine;
 namespace GartaLin
 {
 	/// <summary>
-	/// Target handler of the image-target root: one child per entry of the image-target data, named
-	/// after the entry. A found target shows the model named by the entry's trackable (the image's
+	/// Target handler of the image-target root: one child per entry of the image-target data that this
+	/// product's root holds, named after the entry (the base list is shared by several products). A found target shows the model named by the entry's trackable (the image's
 	/// name in the dataset) at its AR scale times the entry's BaseScale.
 	/// </summary>
 	public class ImageTargetHandler : BaseTargetHandler
@@ -18,7 +18,11 @@ namespace GartaLin
 			for(int i = 0; i < dataList.Count; ++i)
 			{
 				trackingObjDictionary.Add(dataList[i].Name, ImageTargetXmlParser.GetTrackableName(dataList[i].Name));
-				transform.FindChild(dataList[i].Name).gameObject.SetActive(true);
+				Transform target = transform.FindChild(dataList[i].Name);
+				if(target != null)
+				{
+					target.gameObject.SetActive(true);
+				}
 			}
 		}
 
