@@ -589,7 +589,7 @@ namespace SafariApp
 			if(Debug.isDebugBuild)
 			{
 				// Only debug builds wait here for the language table to reach stage3_done.
-				while(LanguageXmlParser.ParsingPhase != LanguageXmlParser.ParsingType.stage3_done)
+				while(LanguageXmlParser.ParsingPhase != 3)
 				{
 					yield return null;
 				}
