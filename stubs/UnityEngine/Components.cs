@@ -58,6 +58,8 @@ namespace UnityEngine
 	{
 		public float fieldOfView = 60;
 		public float nearClipPlane = 0.3f, farClipPlane = 1000;
+		/// <summary>Bit N: the camera shows layer N (all layers by default).</summary>
+		public int cullingMask = -1;
 		public float depth;
 		public bool orthographic;
 		public float orthographicSize = 5;
@@ -72,6 +74,12 @@ namespace UnityEngine
 			}
 		}
 		public Ray ScreenPointToRay(Vector3 p) { return new Ray(transform.position, transform.forward); }
+	}
+	/// <summary>The layer names: Unity's built-in ones and the project's own (user layers from 8 on).</summary>
+	public struct LayerMask
+	{
+		static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", null, "Water", null, null, null, null, "OrbitTrail" };
+		public static int NameToLayer(string layerName) { return System.Array.IndexOf(names, layerName); }
 	}
 	public class Light : Behaviour
 	{
