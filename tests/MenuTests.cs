@@ -48,6 +48,7 @@ namespace GartaLinTests
 			LanguageXmlParser.ParsingPhase = 0;
 			ClearStatic(typeof(BaseXmlParser), "dataDictionary");
 			DomesticXmlParser.IdDictionary.Clear();
+			SolarSystem.SolarSystemXmlParser.IdDictionary.Clear();
 			ImageTargetXmlParser.IndexDictionary.Clear();
 			SetStatic(typeof(MainMenuHandler), "gartalinAdsShow", false);
 			SetStatic(typeof(IT_GestureEx), "disableUserInteraction", false);
