@@ -36,6 +36,7 @@ namespace GartaLinHost
 					Console.WriteLine("host: " + e.Message);
 				}
 			}
+			EngineHost.Quit();
 			return 0;
 		}
 

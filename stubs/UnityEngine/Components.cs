@@ -86,6 +86,10 @@ namespace UnityEngine
 		public Material material { get { return mats[0]; } set { mats[0] = value; } }
 	}
 	public class MeshRenderer : Renderer { }
+	public class TextMesh : Component
+	{
+		public string text { get; set; }
+	}
 	public class Projector : Behaviour
 	{
 		public float fieldOfView = 60;
@@ -103,6 +107,11 @@ namespace UnityEngine
 		public bool enabled { get; set; } = true;
 	}
 	public class BoxCollider : Collider { public Vector3 center, size = Vector3.one; }
+	/// <summary>No physics is simulated: the body keeps the velocity it is given.</summary>
+	public class Rigidbody : Component
+	{
+		public Vector3 velocity { get; set; }
+	}
 	[Flags] public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
 	/// <summary>Moves by the motion it is given; the ground is y = 0 in world space.</summary>
 	public class CharacterController : Collider
@@ -245,7 +254,9 @@ namespace UnityEngine
 	/// <summary>Holds its clip and whether it plays; a clip plays for its length.</summary>
 	public class AudioSource : Behaviour
 	{
-		public AudioClip clip;
+		AudioClip clipValue;
+		/// <summary>As in Unity, a new clip stops the one playing.</summary>
+		public AudioClip clip { get { return clipValue; } set { if (value != clipValue) Stop(); clipValue = value; } }
 		public float volume = 1, pitch = 1, panLevel = 1, pan, minDistance = 1, maxDistance = 500;
 		public bool loop, mute;
 		float remaining;
@@ -262,6 +273,10 @@ namespace UnityEngine
 		{
 			if (remaining > 0 && !loop) remaining -= Time.deltaTime;
 		}
+	}
+	public static class AudioListener
+	{
+		public static float volume { get; set; } = 1;
 	}
 	#endregion
 

@@ -83,6 +83,12 @@ namespace UnityEngine
 			}
 		}
 
+		/// <summary>The app quits: every object ends (OnDisable, OnDestroy).</summary>
+		public static void Quit()
+		{
+			foreach (GameObject r in World.roots.ToList()) World.DestroyNow(r);
+		}
+
 		public static void Run(int frames)
 		{
 			for (int i = 0; i < frames; i++) World.Frame();

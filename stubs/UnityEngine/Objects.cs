@@ -172,6 +172,7 @@ namespace UnityEngine
 		public Collider collider { get { return GetComponent<Collider>(); } }
 		public Animation animation { get { return GetComponent<Animation>(); } }
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
+		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 
 		public static GameObject Find(string name)
 		{
@@ -188,6 +189,7 @@ namespace UnityEngine
 			}
 			return World.AllObjects(false).FirstOrDefault(g => g.name == name);
 		}
+		public static GameObject[] FindGameObjectsWithTag(string tag) { return World.AllObjects(false).Where(g => g.tag == tag).ToArray(); }
 	}
 
 	public class Component : Object
@@ -249,7 +251,7 @@ namespace UnityEngine
 
 	public class MonoBehaviour : Behaviour
 	{
-
+		public static void print(object message) { Debug.Log(message); }
 		public Coroutine StartCoroutine(IEnumerator routine) { return World.StartCoroutine(this, routine, null); }
 		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
 		public Coroutine StartCoroutine(string methodName, object value)

@@ -11,6 +11,7 @@ namespace UnityEngine
 		/// <summary>One frame is 0.02 s of simulated time.</summary>
 		public const float FrameLength = 0.02f;
 		public static float timeScale = 1;
+		public static float fixedDeltaTime = 0.02f;
 		public static int frameCount { get; internal set; }
 		public static float deltaTime { get { return FrameLength * timeScale; } }
 		public static float time { get { return frameCount * FrameLength; } }
@@ -198,6 +199,7 @@ namespace UnityEngine
 	/// <summary>No physics is simulated: a ray hits the collider that the host's tap names, while the tap lasts.</summary>
 	public static class Physics
 	{
+		public static Vector3 gravity { get; set; } = new Vector3(0, -9.81f, 0);
 		public static bool Raycast(Ray ray, out RaycastHit hit) { return Raycast(ray, out hit, float.PositiveInfinity, -1); }
 		public static bool Raycast(Ray ray, out RaycastHit hit, float distance) { return Raycast(ray, out hit, distance, -1); }
 		public static bool Raycast(Ray ray, out RaycastHit hit, float distance, int layerMask)
@@ -218,6 +220,11 @@ namespace UnityEngine
 	{
 		public static int width { get { return 1280; } }
 		public static int height { get { return 720; } }
+		public static int sleepTimeout { get; set; }
+	}
+	public static class SleepTimeout
+	{
+		public const int NeverSleep = -1;
 	}
 
 	public enum AndroidActivityIndicatorStyle { DontShow = -1, Large = 0, InversedLarge = 1, Small = 2, InversedSmall = 3 }
