@@ -1,4 +1,5 @@
 // Stand-in for the Monster Blaster kit: WorldSelectionButtons, the 3D buttons of the menu carousel, picked by a tap.
+using System.Collections;
 using UnityEngine;
 
 namespace MonsterBlaster
@@ -16,6 +17,8 @@ namespace MonsterBlaster
 
 		protected Ray ray;
 		protected RaycastHit hitInfo;
+		protected WorldManager worldManager;
+		protected int medals;
 
 		protected virtual void Awake()
 		{
@@ -51,6 +54,18 @@ namespace MonsterBlaster
 		protected virtual void OnButtonSelected(string buttonName)
 		{
 			Debug.Log("WorldSelectionButtons: " + buttonName + " selected");
+		}
+
+		/// <summary>The medals won in a world's levels; the game's menu counts them.</summary>
+		protected virtual int countEpisodeMedals(int episode)
+		{
+			return 0;
+		}
+
+		/// <summary>The kit's later start-up, started by name; nothing in these scenes needs more than a frame.</summary>
+		protected IEnumerator PostStart()
+		{
+			yield return null;
 		}
 
 		/// <summary>Plays a clip once on this object's AudioSource (added when missing).</summary>
