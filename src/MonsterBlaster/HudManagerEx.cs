@@ -126,6 +126,7 @@ namespace MonsterBlaster
 						AudioListener.volume = 1;
 						((soundButton).renderer).material.mainTexture = soundBtnTextures[0] as Texture;
 					}
+					GameObject.Find("MusicPlayer").GetComponent<MusicPlayer>().globalSoundPlayFlag = soundEnable;
 					break;
 				case "_menu":
 					makeButtonBigger(hit.transform.gameObject);
