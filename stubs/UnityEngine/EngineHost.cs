@@ -214,6 +214,7 @@ namespace UnityEngine
 				if (text != null && !(c is Animation)) s += " \"" + text.GetValue(c) + "\"";
 				if (c is Animation && ((Animation)c).PlayingClip != null) s += " playing " + ((Animation)c).PlayingClip;
 				if (c is AudioSource && ((AudioSource)c).isPlaying) s += " playing " + ((AudioSource)c).LastPlayed.name;
+				if (c is Renderer && ((Renderer)c).material != null && ((Renderer)c).material.name != "") s += " " + ((Renderer)c).material.name;
 				parts.Add(s);
 			}
 			if (parts.Count > 0) sb.Append(": ").Append(string.Join(", ", parts));
