@@ -83,6 +83,12 @@ namespace UnityEngine
 			}
 		}
 
+		/// <summary>The app quits: every object ends (OnDisable, OnDestroy).</summary>
+		public static void Quit()
+		{
+			foreach (GameObject r in World.roots.ToList()) World.DestroyNow(r);
+		}
+
 		public static void Run(int frames)
 		{
 			for (int i = 0; i < frames; i++) World.Frame();
@@ -208,6 +214,7 @@ namespace UnityEngine
 				if (text != null && !(c is Animation)) s += " \"" + text.GetValue(c) + "\"";
 				if (c is Animation && ((Animation)c).PlayingClip != null) s += " playing " + ((Animation)c).PlayingClip;
 				if (c is AudioSource && ((AudioSource)c).isPlaying) s += " playing " + ((AudioSource)c).LastPlayed.name;
+				if (c is Renderer && ((Renderer)c).material != null && ((Renderer)c).material.name != "") s += " " + ((Renderer)c).material.name;
 				parts.Add(s);
 			}
 			if (parts.Count > 0) sb.Append(": ").Append(string.Join(", ", parts));
