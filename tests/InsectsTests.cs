@@ -136,7 +136,7 @@ namespace GartaLinTests
 		}
 
 		[Theory]
-		[InlineData("ep_2_button", "GartaLinSolution/Vuforia_FrameMarkers", "FrameMarker2", "DragonFly", 0.08f)]
+		[InlineData("ep_2_button", "GartaLinSolution/Vuforia_FrameMarkers", "FrameMarker202", "DragonFly", 0.08f)]
 		[InlineData("ep_3_button", "GartaLinSolution/Vuforia_ImageTarget", "InsectsTarget_Ant", "Ant", 0.05f)]
 		public void AFoundTargetShowsItsInsectAtItsARScaleWithTheObserveViewAndTheJigsaw(string button, string root, string target, string insect, float scale)
 		{

@@ -44,7 +44,7 @@ namespace GartaLinTests
 			Assert.Equal(2, Application.loadedLevel);
 			Assert.Equal(new[] { "SolarSystem", "Mercury", "Earth", "Mars" }, SolarSystemXmlParser.Instance.DataList.Select(d => d.Name));
 			Assert.Equal(SolarSystemXmlParser.PlanetarySystemFrameMarkerID, SolarSystemXmlParser.Instance.DataList[0].FrameMarkerID);
-			Assert.Equal(365f, SolarSystemXmlParser.GetRevolution(1));
+			Assert.Equal(365f, SolarSystemXmlParser.GetRevolution(801));
 			Assert.Equal("Moon", SolarSystemXmlParser.GetSatellites("Earth").Single().Name);
 			Assert.Equal(2f, SolarSystemXmlParser.GetAdjustRevolution("Mars"));
 		}

@@ -50,7 +50,7 @@ namespace GartaLinTests
 			Assert.Equal(GartaLinConfig.AppRunMode.Normal, GartaLinConfig.appRunMode);
 			Assert.Equal(2, Application.loadedLevel);
 			Assert.Equal(3, WildXmlParser.Instance.DataList.Count);
-			Assert.Equal("Wolf", WildXmlParser.GetName(1));
+			Assert.Equal("Wolf", WildXmlParser.GetName(301));
 			WildXmlParser.AnimalData bear = WildXmlParser.GetData("Bear");
 			Assert.Equal(3, bear.Features.attackPoint);
 			Assert.Equal(0.8f, bear.AniSpeed.Walk);
@@ -123,9 +123,9 @@ namespace GartaLinTests
 		public void AFoundMarkerOrImagePutsTheWildAnimalOnItAndObserveAndJigsawShowIt()
 		{
 			StartWild("ep_2_button");
-			EngineHost.Found("FrameMarker1");
+			EngineHost.Found("FrameMarker301");
 			EngineHost.Run(10);
-			GameObject wolf = Find(Markers + "/FrameMarker1/Wolf");
+			GameObject wolf = Find(Markers + "/FrameMarker301/Wolf");
 			Assert.Equal(0.1f, wolf.transform.localScale.x);
 			Assert.Equal(30f, wolf.transform.FindChild("Blob Shadow Projector").GetComponent<Projector>().fieldOfView);
 			Assert.Equal(new[] { false, true, true }, ButtonsShown());
