@@ -49,6 +49,12 @@ namespace GartaLinTests
 			ClearStatic(typeof(BaseXmlParser), "dataDictionary");
 			DomesticXmlParser.IdDictionary.Clear();
 			InsectsApp.InsectsXmlParser.IdDictionary.Clear();
+			CrittersApp.CrittersXmlParser.IdDictionary.Clear();
+			SealifeApp.SealifeXmlParser.IdDictionary.Clear();
+			BeetlesApp.BeetlesXmlParser.IdDictionary.Clear();
+			SolarSystem.SolarSystemXmlParser.IdDictionary.Clear();
+			WildApp.WildXmlParser.IdDictionary.Clear();
+			SafariApp.SafariXmlParser.IdDictionary.Clear();
 			ImageTargetXmlParser.IndexDictionary.Clear();
 			SetStatic(typeof(MainMenuHandler), "gartalinAdsShow", false);
 			SetStatic(typeof(IT_GestureEx), "disableUserInteraction", false);
