@@ -22,6 +22,22 @@ namespace Dinosaurs
 			}
 		}
 
+		/// <summary>
+		/// The Name of the entry with this FrameMarkerID; null for an unknown one.
+		/// </summary>
+		public static string GetName(int id)
+		{
+			foreach(_XmlData data in instance.DataList)
+			{
+				if(data.FrameMarkerID == id)
+				{
+					return data.Name;
+				}
+			}
+			Debug.LogError("DinosaursXmlParser.GetName(), id:" + id);
+			return null;
+		}
+
 		protected override void Awake ()
 		{
 			base.Awake();

@@ -243,6 +243,7 @@ namespace UnityEngine
 	public static class RenderSettings
 	{
 		public static bool fog { get; set; } = true;
+		public static Color fogColor { get; set; }
 		public static float fogDensity { get; set; }
 		public static Material skybox { get; set; }
 	}

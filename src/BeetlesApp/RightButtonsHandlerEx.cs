@@ -1,0 +1,26 @@
+using UnityEngine;
+using System.Collections.Generic;
+using GartaLin;
+
+namespace BeetlesApp
+{
+	/// <summary>
+	/// Shows the eat, attack and roar buttons only for the clips the picked beetle's model has (idle_eat, attack,
+	/// roar).
+	/// </summary>
+	public class RightButtonsHandlerEx : RightButtonsHandler
+	{
+		protected override void OnItemSelected(int itemId)
+		{
+			base.OnItemSelected(itemId);
+			Debug.LogWarning("BeetlesApp.RightButtonsHandlerEx.OnItemSelected(), itemId:" + itemId);
+
+			// The model is the child named like the player transform; it carries the status handler.
+			Transform t = GartaLinUtilities.PlayerObj.GetComponent<PlayerHandlerEx>().PlayerTransform;
+			List<string> animNameList = t.FindChild(t.name).GetComponent<ObjectStatusHandler>().AnimNameList;
+			eatButtonObj.SetActive(animNameList.Contains(ObjectStatusHandler.Eat));
+			attackButtonObj.SetActive(animNameList.Contains(ObjectStatusHandler.Attack));
+			roarButtonObj.SetActive(animNameList.Contains(ObjectStatusHandler.Roar));
+		}
+	}
+}
