@@ -114,6 +114,13 @@ namespace GartaLin
 		}
 
 		/// <summary>
+		/// Jigsaw mode on or off (subclasses that subscribe ToolBoxHandler.OnJigsawModeChanged).
+		/// </summary>
+		protected virtual void OnJigsawModeChanged(bool isJigsaw)
+		{
+		}
+
+		/// <summary>
 		/// The AR modes bind the player to the found target's model (app subclasses).
 		/// </summary>
 		protected virtual void OnTrackingFound(GameObject obj)

@@ -21,6 +21,14 @@ namespace GartaLin
 
 			StartCoroutine("PostAwake");
 		}
+
+		protected virtual void Start()
+		{
+		}
+
+		protected virtual void Update()
+		{
+		}
 		#endregion
 
 		#region Coroutines
