@@ -48,10 +48,10 @@ namespace GartaLinTests
 			LanguageXmlParser.ParsingPhase = 0;
 			ClearStatic(typeof(BaseXmlParser), "dataDictionary");
 			DomesticXmlParser.IdDictionary.Clear();
-			InsectsApp.InsectsXmlParser.IdDictionary.Clear();
 			CrittersApp.CrittersXmlParser.IdDictionary.Clear();
 			SealifeApp.SealifeXmlParser.IdDictionary.Clear();
 			BeetlesApp.BeetlesXmlParser.IdDictionary.Clear();
+			InsectsApp.InsectsXmlParser.IdDictionary.Clear();
 			SolarSystem.SolarSystemXmlParser.IdDictionary.Clear();
 			WildApp.WildXmlParser.IdDictionary.Clear();
 			SafariApp.SafariXmlParser.IdDictionary.Clear();
