@@ -172,6 +172,7 @@ namespace UnityEngine
 		public Collider collider { get { return GetComponent<Collider>(); } }
 		public Animation animation { get { return GetComponent<Animation>(); } }
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
+		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 
 		public static GameObject Find(string name)
 		{
@@ -188,6 +189,7 @@ namespace UnityEngine
 			}
 			return World.AllObjects(false).FirstOrDefault(g => g.name == name);
 		}
+		public static GameObject[] FindGameObjectsWithTag(string tag) { return World.AllObjects(false).Where(g => g.tag == tag).ToArray(); }
 	}
 
 	public class Component : Object
@@ -249,7 +251,7 @@ namespace UnityEngine
 
 	public class MonoBehaviour : Behaviour
 	{
-
+		public static void print(object message) { Debug.Log(message); }
 		public Coroutine StartCoroutine(IEnumerator routine) { return World.StartCoroutine(this, routine, null); }
 		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
 		public Coroutine StartCoroutine(string methodName, object value)
@@ -287,6 +289,9 @@ namespace UnityEngine
 		internal float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
+
+	/// <summary>Nothing is rendered: the coroutine goes on in the next frame, as after any frame's end.</summary>
+	public sealed class WaitForEndOfFrame : YieldInstruction { }
 
 	public class Transform : Component, IEnumerable
 	{
@@ -361,6 +366,7 @@ namespace UnityEngine
 		}
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
+		public void Rotate(float xAngle, float yAngle, float zAngle) { localRotation = localRotation * Quaternion.Euler(xAngle, yAngle, zAngle); }
 		public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
 		public Vector3 right { get { return rotation * Vector3.right; } }
 		public Vector3 up { get { return rotation * Vector3.up; } }
