@@ -14,12 +14,12 @@ namespace GartaLinHost
 		{
 			if (args.Length < 1)
 			{
-				Console.Error.WriteLine("usage: dotnet run --project host -- <Product>");
+				Console.Error.WriteLine("usage: dotnet run --project host -- <Product> [Normal|ARMarkerMode|ARImageMode]");
 				return 2;
 			}
 			EngineHost.Echo = true;
 			EngineHost.Reset();
-			EngineHost.Start(args[0]);
+			EngineHost.Start(args[0], args.Length > 1 ? args[1] : null);
 			EngineHost.Run(FramesAfterCommand);
 			string line;
 			while ((line = Console.ReadLine()) != null)

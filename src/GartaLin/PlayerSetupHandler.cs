@@ -121,11 +121,15 @@ namespace GartaLin
 		}
 
 		/// <summary>
-		/// The AR modes bind the player to the found target's model (app subclasses).
+		/// The AR modes bind the player to the found target's model (here the player handler the scene
+		/// holds; app subclasses swap their own).
 		/// </summary>
 		protected virtual void OnTrackingFound(GameObject obj)
 		{
 			Debug.LogWarning("GartaLin.PlayerSetupHandler.OnTrackingFound(), obj.name:" + obj.name);
+
+			GartaLinUtilities.PlayerObj.GetComponent<PlayerHandler>().PlayerTransform =
+				GartaLinUtilities.Vuforia_Root.GetComponent<BaseTargetHandler>().GetChildOfFoundObj(obj.name).transform;
 		}
 
 		/// <summary>

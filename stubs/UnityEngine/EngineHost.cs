@@ -45,8 +45,9 @@ namespace UnityEngine
 		/// <summary>
 		/// Sets GartaLinConfig's Product and ProductName for the product, builds its scene 0 (kept for the whole run),
 		/// then loads scene 1 when there is one. Scenes are host/Scenes/&lt;product&gt;/&lt;index&gt;_&lt;name&gt;.prefab.
+		/// With a run mode (an app with no menu) it sets GartaLinConfig.appRunMode and loads scene 2 instead.
 		/// </summary>
-		public static void Start(string product)
+		public static void Start(string product, string mode = null)
 		{
 			string folder = Path.Combine(Content.Root, "host", "Scenes", product);
 			if (!Directory.Exists(folder)) throw new ArgumentException("No scenes for product " + product + " in " + folder);
@@ -61,22 +62,28 @@ namespace UnityEngine
 			}
 			string project = Path.Combine(AppContext.BaseDirectory, "GartaLin.dll");
 			if (File.Exists(project) && World.FindTypeByFullName("GartaLin.GartaLinConfig") == null) Assembly.LoadFrom(project);
-			Configure(product);
+			Configure(product, mode);
 			foreach (GameObject r in View.BuildScene(Path.Combine(folder, "0_" + Application.levels[0] + ".prefab"))) r.persistent = true;
 			Application.loadedLevel = 0;
 			Application.loadedLevelName = Application.levels[0];
-			if (Application.levels.Count > 1) Application.LoadLevel(1);
+			// With no menu in between, scene 0's parsers get their frames to read the files first.
+			if (mode != null) { Run(60); Application.LoadLevel(2); }
+			else if (Application.levels.Count > 1) Application.LoadLevel(1);
 			Run(2);
 		}
 
-		static void Configure(string product)
+		static void Configure(string product, string mode)
 		{
 			Type config = World.FindTypeByFullName("GartaLin.GartaLinConfig");
 			if (config == null) return;
+			FieldInfo runMode = config.GetField("appRunMode");
+			if (mode != null) runMode.SetValue(null, Enum.Parse(runMode.FieldType, mode));
 			foreach (MemberInfo m in config.GetMember("Product", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static)
 				.Concat(config.GetMember("ProductName", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static)))
 			{
 				Type t = m is FieldInfo ? ((FieldInfo)m).FieldType : ((PropertyInfo)m).PropertyType;
+				// A product that no code compares against keeps the enum's value; ProductName names it.
+				if (t.IsEnum && !Enum.IsDefined(t, product)) continue;
 				object v = t.IsEnum ? Enum.Parse(t, product) : product;
 				if (m is FieldInfo) ((FieldInfo)m).SetValue(null, v);
 				else ((PropertyInfo)m).SetValue(null, v);
