@@ -81,6 +81,15 @@ namespace PictureBook
 			return data.Category;
 		}
 		
+		/// <summary>
+		/// Every entry of the shared dictionary, in parsing order: the items of all the categories
+		/// parsed, which the frame-marker handler maps to their markers.
+		/// </summary>
+		public static ICollection<_XmlData> AllData
+		{
+			get { return dataDictionary.Values; }
+		}
+		
 		private static XmlData GetXmlData(string name)
 		{
 			_XmlData data;
