@@ -37,7 +37,7 @@ namespace GartaLinTests
 		/// The project keeps its parsed data and flags in statics, as a fresh app process would start them;
 		/// the settings of the run are set here, then the menu is started and its start-up run.
 		/// </summary>
-		internal static void StartMenu(SystemLanguage language = SystemLanguage.English, string productConfigXmlUrl = ProductConfigXmlUrl, int frames = 200, string product = "DomesticApp")
+		internal static void StartMenu(SystemLanguage language = SystemLanguage.English, string productConfigXmlUrl = ProductConfigXmlUrl, int frames = 200, string product = "DomesticApp", string mode = null)
 		{
 			EngineHost.Reset();
 			ClearStatic(typeof(ProductConfigXmlParser), "IndexDictionary");
@@ -64,7 +64,7 @@ namespace GartaLinTests
 			GlobalObjectUtilities.JigsawMode = false;
 			GartaLinConfig.mySystemLanauage = language;
 			GartaLinConfig.ProductConfigXmlUrl = productConfigXmlUrl;
-			EngineHost.Start(product);
+			EngineHost.Start(product, mode);
 			EngineHost.Run(frames);
 		}
 
