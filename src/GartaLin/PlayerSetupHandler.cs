@@ -114,11 +114,28 @@ namespace GartaLin
 		}
 
 		/// <summary>
-		/// The AR modes bind the player to the found target's model (app subclasses).
+		/// The AR modes bind the player to the found target's model, so that the buttons and the stick
+		/// act on it; the controller is turned on only outside observe and jigsaw modes.
 		/// </summary>
 		protected virtual void OnTrackingFound(GameObject obj)
 		{
 			Debug.LogWarning("GartaLin.PlayerSetupHandler.OnTrackingFound(), obj.name:" + obj.name);
+
+			GameObject foundItemObj = GartaLinUtilities.Vuforia_Root.GetComponent<BaseTargetHandler>().GetChildOfFoundObj(obj.name);
+
+			controller3D.enabled = false;
+
+			GameObject playerObj = GartaLinUtilities.PlayerObj;
+			playerObj.transform.localPosition = Vector3.zero;
+			playerObj.GetComponent<PlayerHandler>().PlayerTransform = foundItemObj.transform;
+
+			if (!GlobalObjectUtilities.ObserveViewMode && !GlobalObjectUtilities.JigsawMode)
+			{
+				GartaLinUtilities.CNControlCameraObj.SetActive(true);
+				controller3D.enabled = true;
+			}
+
+			transform.localPosition = Vector3.zero;
 		}
 
 		/// <summary>
