@@ -9,17 +9,29 @@ namespace Dinosaurs
 {
 	/// <summary>
 	/// Player handler for the dinosaurs: fetches every dinosaur's model, then walks or runs the picked one
-	/// as far as the joystick is pushed (still at 0, walk below 0.6, run from 0.6).
+	/// as far as the joystick is pushed (still at 0, walk below 0.6, run from 0.6). The other walking
+	/// categories of PictureBook (Critters, Beetles) and Sealife, which swims, reuse it with their own list.
 	/// </summary>
 	public class PlayerHandlerEx : PlayerHandler
 	{
 		protected PictureBookXmlParser.XmlData.Motion mainMotion;
 		protected int movementLevel = -1;
+		/// <summary>The status for stick level 0, 1 and 2.</summary>
+		protected ObjectStatusHandler.ObjectStatus[] levelStatus =
+		{
+			ObjectStatusHandler.ObjectStatus.Idle, ObjectStatusHandler.ObjectStatus.Walk, ObjectStatusHandler.ObjectStatus.Run
+		};
+
+		/// <summary>The category's parsed items, one model bundle each.</summary>
+		protected virtual List<BaseXmlParser._XmlData> XmlDataList
+		{
+			get { return DinosaursXmlParser.Instance.DataList; }
+		}
 
 		protected override void Awake()
 		{
 			base.Awake();
-			Debug.LogWarning("Dinosaurs.PlayerHandlerEx.Awake()");
+			Debug.LogWarning(GetType().FullName + ".Awake()");
 
 			if (GartaLinConfig.appRunMode == GartaLinConfig.AppRunMode.Normal)
 			{
@@ -34,7 +46,7 @@ namespace Dinosaurs
 		{
 			PostAwakeDone = false;
 			requestDownloding = 0;
-			List<BaseXmlParser._XmlData> xmlDataList = DinosaursXmlParser.Instance.DataList;
+			List<BaseXmlParser._XmlData> xmlDataList = XmlDataList;
 			for (int i = 0; i < xmlDataList.Count; i++)
 			{
 				requestDownloding++;
@@ -77,23 +89,15 @@ namespace Dinosaurs
 		{
 			if (mainMotion != PictureBookXmlParser.XmlData.Motion.Walk)
 			{
-				Debug.LogError("Dinosaurs.PlayerHandlerEx.ChangeObjectStatus(), mainMotion:" + mainMotion);
+				Debug.LogError(GetType().FullName + ".ChangeObjectStatus(), mainMotion:" + mainMotion);
 				return;
 			}
 
-			if (magnitudeLevel == 0)
+			objStatusHandler.Status = levelStatus[magnitudeLevel];
+			// Running is 1.9 times the walking speed.
+			if (magnitudeLevel > 0)
 			{
-				objStatusHandler.Status = ObjectStatusHandler.ObjectStatus.Idle;
-			}
-			else if (magnitudeLevel == 1)
-			{
-				objStatusHandler.Status = ObjectStatusHandler.ObjectStatus.Walk;
-				GartaLinUtilities.PlayerSetupObj.GetComponent<Controller3DEx>().movementSpeed = movementSpeed;
-			}
-			else
-			{
-				objStatusHandler.Status = ObjectStatusHandler.ObjectStatus.Run;
-				GartaLinUtilities.PlayerSetupObj.GetComponent<Controller3DEx>().movementSpeed = movementSpeed * 1.9f;
+				GartaLinUtilities.PlayerSetupObj.GetComponent<Controller3DEx>().movementSpeed = (magnitudeLevel == 1) ? movementSpeed : movementSpeed * 1.9f;
 			}
 		}
 	}
