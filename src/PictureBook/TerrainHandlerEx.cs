@@ -76,7 +76,10 @@ namespace PictureBook
                 yield break;
             }
             else {
+                // Category All (the AR modes) has no terrain: going on would fetch a null bundle
+                // name, throw, and leave input locked.
                 Debug.LogError(string.Empty);
+                yield break;
             }
 
             // With local test models enabled, the inspector prefab is used directly; otherwise
