@@ -15,9 +15,14 @@ namespace PictureBook
 		{
 			// Needs the parsing of every category finished (the AR modes parse all ten); marker IDs
 			// are unique across the category files. An entry with no child of its marker (the
-			// whole solar system) is mapped but never found.
+			// whole solar system) is mapped but never found. Image-target entries, which share the
+			// dictionary, have no marker.
 			foreach(BaseXmlParser._XmlData data in PictureBookXmlParser.AllData)
 			{
+				if(!(data is PictureBookXmlParser.XmlData))
+				{
+					continue;
+				}
 				trackingObjDictionary.Add("FrameMarker" + data.FrameMarkerID, data.Name);
 				Transform marker = transform.FindChild("FrameMarker" + data.FrameMarkerID);
 				if(marker != null)
