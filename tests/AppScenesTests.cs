@@ -18,12 +18,7 @@ namespace GartaLinTests
 			MenuTests.StartMenu(frames: 200, product: product, mode: mode);
 		}
 
-		static GameObject Find(string path)
-		{
-			GameObject go = EngineHost.Find(path);
-			Assert.True(go != null, "no object " + path);
-			return go;
-		}
+		static GameObject Find(string path) { return ARTests.Find(path); }
 
 		static bool[] ButtonsShown()
 		{

@@ -24,12 +24,7 @@ namespace GartaLinTests
 			EngineHost.Run(400);
 		}
 
-		static GameObject Find(string path)
-		{
-			GameObject go = EngineHost.Find(path);
-			Assert.True(go != null, "no object " + path);
-			return go;
-		}
+		static GameObject Find(string path) { return ARTests.Find(path); }
 
 		static string Playing(string animal)
 		{
