@@ -103,7 +103,9 @@ namespace GartaLin
 			bool hasAnimal;
 			if(GartaLinConfig.appRunMode == GartaLinConfig.AppRunMode.Normal)
 			{
-				hasAnimal = GartaLinUtilities.NGUI_ItemSelectorObj.GetComponent<ItemGenerator>().CurrentItemID != -1;
+				// An app with no item strip (BeetlesApp, BirdsApp) has no animal to move.
+				GameObject itemSelectorObj = GartaLinUtilities.NGUI_ItemSelectorObj;
+				hasAnimal = itemSelectorObj != null && itemSelectorObj.GetComponent<ItemGenerator>().CurrentItemID != -1;
 			}
 			else
 			{
