@@ -87,6 +87,8 @@ namespace GartaLinTests
 			Found("FrameMarker800/Mercury");
 			Assert.IsType<SolarSystem.RightButtonsHandlerEx>(ButtonsHandler);
 			Assert.True(ARTests.Find(Buttons).activeSelf);
+			// A planet has no eat, attack or roar clip.
+			foreach (string button in new[] { "ButtonEat", "ButtonAttack", "ButtonRoar" }) Assert.False(ARTests.Find(Buttons + "/" + button).activeSelf);
 			Assert.False(GartaLinUtilities.CNControlCameraObj.activeSelf);
 		}
 

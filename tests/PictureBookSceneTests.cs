@@ -168,6 +168,10 @@ namespace GartaLinTests
 			EngineHost.Run(200);
 			Assert.False(Find("GartaLinSolution/CNControlCamera").activeSelf);
 			Assert.True(Vector3.Distance(planetCamera.position, cam.position) < before / 2);
+
+			// The whole system's tile (id -100) is found by its id as the planets are.
+			EngineHost.Click(Offset + "/SceneItem0");
+			Assert.DoesNotContain(EngineHost.Log, l => l.Contains("IdDictionary"));
 		}
 
 		[Theory]

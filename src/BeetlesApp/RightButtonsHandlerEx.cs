@@ -14,7 +14,20 @@ namespace BeetlesApp
 		{
 			base.OnItemSelected(itemId);
 			Debug.LogWarning("BeetlesApp.RightButtonsHandlerEx.OnItemSelected(), itemId:" + itemId);
+			ShowButtonsForClips();
+		}
 
+		/// <summary>
+		/// Same button setup as OnItemSelected, run for the model found by the camera.
+		/// </summary>
+		public override void OnTrackingFound(GameObject obj)
+		{
+			base.OnTrackingFound(obj);
+			ShowButtonsForClips();
+		}
+
+		void ShowButtonsForClips()
+		{
 			// The model is the child named like the player transform; it carries the status handler.
 			Transform t = GartaLinUtilities.PlayerObj.GetComponent<PlayerHandlerEx>().PlayerTransform;
 			List<string> animNameList = t.FindChild(t.name).GetComponent<ObjectStatusHandler>().AnimNameList;

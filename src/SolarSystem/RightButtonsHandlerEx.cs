@@ -13,7 +13,20 @@ namespace SolarSystem
 		{
 			base.OnItemSelected(itemId);
 			Debug.LogWarning("SolarSystem.RightButtonsHandlerEx.OnItemSelected(), itemId:" + itemId);
+			HideButtons();
+		}
 
+		/// <summary>
+		/// A found planet's page: the same hidden buttons.
+		/// </summary>
+		public override void OnTrackingFound(GameObject obj)
+		{
+			base.OnTrackingFound(obj);
+			HideButtons();
+		}
+
+		void HideButtons()
+		{
 			eatButtonObj.SetActive(false);
 			attackButtonObj.SetActive(false);
 			roarButtonObj.SetActive(false);

@@ -234,9 +234,9 @@ namespace SolarSystem
 			
 
 
-            // The "SolarSystem" entry sits at index 0 but is never put in IdDictionary, so ID
-            // lookups cannot reach it.
+            // The "SolarSystem" entry sits at index 0, reached by ID like the planets.
             DataList.Add(new PlanetData("SolarSystem", PlanetarySystemFrameMarkerID, null, 0, 0, 0, null, 0, 0));
+            IdDictionary.Add(PlanetarySystemFrameMarkerID, DataList.Count - 1);
 
             for (int i = 0; i < rootList.Count; i++)
             {
