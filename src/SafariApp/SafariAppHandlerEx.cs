@@ -588,7 +588,7 @@ namespace SafariApp
 		{
 			if(Debug.isDebugBuild)
 			{
-				// Only debug builds wait here for the language table to reach stage3_done.
+				// Only debug builds wait here for the language table to reach its last phase (3).
 				while(LanguageXmlParser.ParsingPhase != 3)
 				{
 					yield return null;
