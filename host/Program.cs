@@ -2,6 +2,7 @@
 // input as commands, one a line, from standard input (the list is in README.md).
 using System;
 using System.Globalization;
+using System.IO;
 using UnityEngine;
 
 namespace GartaLinHost
@@ -19,6 +20,8 @@ namespace GartaLinHost
 			}
 			EngineHost.Echo = true;
 			EngineHost.Reset();
+			// A device keeps an app's saved data from one start to the next: one folder per product.
+			EngineHost.UseDataFolder(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "GartaLin", args[0]));
 			EngineHost.Start(args[0], args.Length > 1 ? args[1] : null);
 			EngineHost.Run(FramesAfterCommand);
 			string line;

@@ -42,6 +42,13 @@ namespace UnityEngine
 			OpenedUrls.Clear();
 		}
 
+		/// <summary>Until the next Reset, persistentDataPath is this folder (made if missing) and lasts between runs.</summary>
+		public static void UseDataFolder(string folder)
+		{
+			Directory.CreateDirectory(folder);
+			Application.persistentPath = folder;
+		}
+
 		/// <summary>
 		/// Sets GartaLinConfig's Product and ProductName for the product, builds its scene 0 (kept for the whole run),
 		/// then loads scene 1 when there is one. Scenes are host/Scenes/&lt;product&gt;/&lt;index&gt;_&lt;name&gt;.prefab.
