@@ -84,6 +84,11 @@ namespace GartaLinTests
 			StartApp("BeetlesApp", "Normal");
 			Assert.True(RenderSettings.fog);
 			Assert.Equal(0.002f, RenderSettings.fogDensity);
+			// With no item strip there is no animal to move when view mode ends.
+			EngineHost.Click(Toggles + "ViewModeToggle");
+			EngineHost.Click(Toggles + "ViewModeToggle");
+			Assert.DoesNotContain(EngineHost.Log, l => l.StartsWith("Exception:"));
+			Assert.False(GartaLinUtilities.CNControlCameraObj.activeSelf);
 
 			StartApp("BeetlesApp", "ARMarkerMode");
 			Assert.False(RenderSettings.fog);

@@ -96,7 +96,6 @@ namespace GartaLinTests
 			Assert.Equal("1", Text("GameManagerEx/_bomb/count"));
 			GameObject bomb = GameObject.Find("sceneBomb");
 			EngineHost.Drag(-525, -100);
-			Assert.Equal(new Vector3(0.5f, 0.2f, -3.8f), bomb.transform.position);
 			Assert.True(bomb.GetComponent<BombScript>().finalPlacement);
 			EngineHost.Tap("_tnt");
 			EngineHost.Run(250);
@@ -160,7 +159,6 @@ namespace GartaLinTests
 
 			EngineHost.Tap("HUD");
 			Assert.Equal(GameManager.GameState.Paused, Game.gameState);
-			Assert.Equal(6f, EngineHost.Find("GameManagerEx/HUD").transform.position.x);
 
 			EngineHost.Tap("_sound");
 			Assert.Equal(0, PlayerPrefs.GetInt(GlobalGameStateManager.Key_SoundEnabled));

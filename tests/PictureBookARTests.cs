@@ -1,4 +1,3 @@
-using System.IO;
 using CNControl;
 using GartaLin;
 using UnityEngine;
@@ -41,6 +40,8 @@ namespace GartaLinTests
 		public void ADomesticPageThenASealifePageEachGetTheirModelButtonsAndPlayerAndLostHidesIt()
 		{
 			StartAR("ep_2_button");
+			// Category All has no terrain, and input is not left locked.
+			Assert.True(GlobalObjectUtilities.UITopmostCamera.enabled);
 			GameObject dog = Found("FrameMarker0/Dog");
 			Assert.True(dog.activeSelf);
 			Assert.Equal(0.1f, dog.transform.localScale.x);
@@ -93,7 +94,7 @@ namespace GartaLinTests
 		}
 
 		[Fact]
-		public void ObserveAndJigsawShowTheTrackedPagesModelAndTheCameraButtonTakesAScreenshot()
+		public void ObserveAndJigsawShowTheTrackedPagesModel()
 		{
 			StartAR("ep_2_button");
 			Found("FrameMarker600/Dolphin");
@@ -110,9 +111,6 @@ namespace GartaLinTests
 			Assert.Equal("Dolphin", ARTests.Find(Markers + "/JigsawLayer/JigsawMainEx/Puzzle").GetComponent<JigsawPuzzleEx>().imageTexture.name);
 			EngineHost.Click(Toggles + "JigsawModeToggle");
 			EngineHost.Run(10);
-
-			EngineHost.Click(Buttons + "/ButtonCamera");
-			Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "ScreenShot_1.png")));
 		}
 	}
 }

@@ -5,7 +5,7 @@ using UnityEngine;
 
 /// <summary>
 /// While enabled it takes the log callbacks: main-thread logs go straight into logs, logs of other
-/// threads wait in threadedLogs until Update moves them over. Nothing is drawn; DoShow only marks
+/// threads wait in threadedLogs for the subclass's Update to move them over. Nothing is drawn; DoShow only marks
 /// the viewer as shown.
 /// </summary>
 public class Reporter : MonoBehaviour
@@ -64,15 +64,6 @@ public class Reporter : MonoBehaviour
 
 	protected virtual void Update()
 	{
-		calculateStartIndex();
-		lock (threadedLogs)
-		{
-			for (int i = 0; i < threadedLogs.Count; ++i)
-			{
-				AddLog(threadedLogs[i].condition, threadedLogs[i].stacktrace, threadedLogs[i].logType);
-			}
-			threadedLogs.Clear();
-		}
 	}
 
 	public void DoShow()

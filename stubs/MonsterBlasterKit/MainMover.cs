@@ -7,9 +7,7 @@ namespace MonsterBlaster
 	/// slideManager: a press clears sliding; while held, the holder (this transform) follows the
 	/// mouse's horizontal moves (dragSpeed world units a pixel), and once the press has moved more
 	/// than slideThreshold pixels sliding is set, so the release is not taken as a button tap.
-	/// sliding stays set until the next press. updateBulbPosition keeps currentButton at the
-	/// button nearest the centre (the holder x that brings button i to x = 0 is -worldButtons[i].x)
-	/// and moves bulb, when set, onto bulbPositions[currentButton].
+	/// sliding stays set until the next press.
 	/// </summary>
 	public class MainMover : MonoBehaviour
 	{
@@ -18,9 +16,6 @@ namespace MonsterBlaster
 		public WorldSelectionButtons worldSelectionButtons;
 		public float dragSpeed = 0.05f;
 		public float slideThreshold = 10f;
-		public int currentButton = 0;
-		public Transform bulb;
-		public Transform[] bulbPositions = new Transform[0];
 
 		protected float pressX;
 		protected float lastX;
@@ -40,7 +35,6 @@ namespace MonsterBlaster
 		protected virtual void Update()
 		{
 			slideManager();
-			updateBulbPosition();
 		}
 
 		protected virtual void OnDestroy()
@@ -72,23 +66,9 @@ namespace MonsterBlaster
 			}
 		}
 
+		/// <summary>Called each frame by the menus; no scene here has a bulb for it to move.</summary>
 		protected void updateBulbPosition()
 		{
-			GameObject[] buttons = worldSelectionButtons.worldButtons;
-			float best = float.MaxValue;
-			for (int i = 0; i < buttons.Length; i++)
-			{
-				float d = Mathf.Abs(transform.position.x + buttons[i].transform.localPosition.x);
-				if (d < best)
-				{
-					best = d;
-					currentButton = i;
-				}
-			}
-			if (bulb != null && currentButton < bulbPositions.Length)
-			{
-				bulb.position = bulbPositions[currentButton].position;
-			}
 		}
 	}
 }

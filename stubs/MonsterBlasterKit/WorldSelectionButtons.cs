@@ -5,9 +5,7 @@ using UnityEngine;
 namespace MonsterBlaster
 {
 	/// <summary>
-	/// Each Update runs touchManager: on a mouse release, while the carousel is not sliding, it casts
-	/// a ray from cam (Camera.main when unset) through the mouse position and, on a hit, plays
-	/// clickSfx and calls OnButtonSelected with the hit object's name.
+	/// Each Update runs touchManager, which the game's menus override to pick a button by a tap.
 	/// </summary>
 	public class WorldSelectionButtons : MonoBehaviour
 	{
@@ -22,10 +20,6 @@ namespace MonsterBlaster
 
 		protected virtual void Awake()
 		{
-			if (cam == null)
-			{
-				cam = Camera.main;
-			}
 		}
 
 		protected virtual void Start()
@@ -39,21 +33,6 @@ namespace MonsterBlaster
 
 		protected virtual void touchManager()
 		{
-			if (Input.GetMouseButtonUp(0) && !MainMover.sliding)
-			{
-				ray = cam.ScreenPointToRay(Input.mousePosition);
-				if (Physics.Raycast(ray, out hitInfo))
-				{
-					playSfx(clickSfx);
-					OnButtonSelected(hitInfo.transform.gameObject.name);
-				}
-			}
-		}
-
-		/// <summary>What a picked button does; the kit's menus override it.</summary>
-		protected virtual void OnButtonSelected(string buttonName)
-		{
-			Debug.Log("WorldSelectionButtons: " + buttonName + " selected");
 		}
 
 		/// <summary>The medals won in a world's levels; the game's menu counts them.</summary>

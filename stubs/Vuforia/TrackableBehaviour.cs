@@ -37,11 +37,6 @@ namespace Vuforia
 		#endregion Variables
 
 		#region Functions
-		public Status CurrentStatus
-		{
-			get { return currentStatus; }
-		}
-
 		public void RegisterTrackableEventHandler(ITrackableEventHandler handler)
 		{
 			handlers.Add(handler);
