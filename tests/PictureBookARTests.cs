@@ -109,8 +109,6 @@ namespace GartaLinTests
 			EngineHost.Click(Toggles + "JigsawModeToggle");
 			EngineHost.Run(10);
 			Assert.Equal("Dolphin", ARTests.Find(Markers + "/JigsawLayer/JigsawMainEx/Puzzle").GetComponent<JigsawPuzzleEx>().imageTexture.name);
-			EngineHost.Click(Toggles + "JigsawModeToggle");
-			EngineHost.Run(10);
 		}
 	}
 }
