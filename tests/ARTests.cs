@@ -116,7 +116,8 @@ namespace GartaLinTests
 			Assert.Equal("Dog", observation.GetChild(0).name);
 			Assert.Equal(8, observation.GetChild(0).gameObject.layer);
 			Assert.True(observeCamera.enabled);
-			Assert.NotNull(observeCamera.GetComponent<OrbitCameraEx>());
+			OrbitCameraEx orbit = observeCamera.GetComponent<OrbitCameraEx>();
+			Assert.Equal(30f, Vector3.Distance(observeCamera.transform.position, orbit.center), 2);
 			Assert.False(Find(Buttons).activeSelf);
 
 			EngineHost.Click(ViewModeToggle);

@@ -55,7 +55,7 @@ namespace GartaLin
 		if(transform.position.x > -xPos.x)
 		{
 			Vector3 newX = transform.position;
-			newX.x = xPos.x;
+			newX.x = -xPos.x;
 			transform.position = newX;
 		}
 			

@@ -89,7 +89,7 @@ public class OrbitCameraEx: OrbitCam {
 		if (transform.parent != null) {
 			// The offset is taken along the freshly rotated local z, so the camera sits dist units
 			// from center along its view axis.
-			transform.position = transform.TransformPoint(transform.parent.position + new Vector3(0, 0, dist));
+			transform.position = transform.TransformPoint(new Vector3(0, 0, dist));
 		} else {
 			transform.position = transform.TransformPoint(new Vector3(0, 0, dist));
 		}
