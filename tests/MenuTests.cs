@@ -98,6 +98,11 @@ namespace GartaLinTests
 			Assert.True(Holder.IsTouchEnabled);
 			Assert.True(GlobalObjectUtilities.UITopmostCamera.enabled);
 
+			// A second parser reads the same products into its own list.
+			GlobalObjectUtilities.DataObject.AddComponent<ProductConfigXmlParser>();
+			EngineHost.Run(20);
+			Assert.True(ProductConfigXmlParser.Instance.ParsingDone);
+
 			// The ad is asked for once per run, also when the menu is loaded again.
 			Application.LoadLevel(1);
 			EngineHost.Run(200);
@@ -118,6 +123,11 @@ namespace GartaLinTests
 			Assert.True(GlobalObjectUtilities.ErrorDlgObj.activeSelf);
 			Assert.StartsWith("Couldn't open file ", ErrorText);
 			Assert.EndsWith("NoSuchProductConfigurations\r\nPleas try again later.", ErrorText);
+
+			StartMenu(productConfigXmlUrl: "tests/Data/Menu/NoBundleList/ProductConfigurations");
+			Assert.True(GlobalObjectUtilities.ErrorDlgObj.activeSelf);
+			Assert.EndsWith("NoSuchBundleList\r\nPleas try again later.", ErrorText);
+			Assert.DoesNotContain(EngineHost.Log, l => l.StartsWith("Exception:"));
 		}
 
 		[Theory]
@@ -155,6 +165,10 @@ namespace GartaLinTests
 			Holder.transform.position = new Vector3(5, 0, 0);
 			EngineHost.Run(1);
 			Assert.Equal(0f, Holder.transform.position.x);
+			EngineHost.Find("AppSelection/GUI/MainHolder/ep_1_button").transform.localPosition = new Vector3(-10, 0, 0);
+			Holder.transform.position = new Vector3(20, 0, 0);
+			EngineHost.Run(1);
+			Assert.Equal(10f, Holder.transform.position.x);
 
 			leftmost.Value = 0;
 			IT_GestureEx.DisableUserInteraction = true;

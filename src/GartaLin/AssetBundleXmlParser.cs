@@ -92,6 +92,8 @@ namespace GartaLin
 			if(!string.IsNullOrEmpty(error))
 			{
 				Debug.LogError("error:" + error);
+				GlobalObjectUtilities.ErrorDlgObj.transform.FindChild("Label").GetComponent<UILabel>().text = error+"\r\nPleas try again later.";
+				GlobalObjectUtilities.ErrorDlgObj.SetActive(true);
 				return;
 			}
 
@@ -138,8 +140,12 @@ namespace GartaLin
 				int version = ProductConfigXmlParser.AssetBundleXmlVersion;
 
 				// LoadListener fills doc before this yield returns. If the download fails, doc
-				// stays null.
+				// stays null, the error dialog is shown and parsing stops here.
 				yield return StartCoroutine(AssetBundleHandler.DownloadAssetBundle(url, version, LoadListener, this.gameObject.GetInstanceID()));
+				if(doc == null)
+				{
+					yield break;
+				}
 			}
 			else
 			{

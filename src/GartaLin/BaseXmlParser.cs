@@ -150,6 +150,7 @@ public class BaseXmlParser : MonoBehaviour
 	
 		Debug.Log("www.text:"+www.text);
 		doc.LoadXml(www.text);
+		www.Dispose();
 		XmlNodeList rootList = doc.GetElementsByTagName("Object");
 		if(rootList.Count <= 0) {
 			Debug.LogError(xmlPath+" has wrong format");

@@ -109,9 +109,8 @@ namespace GartaLin
 						}
 					}
 					DataList.Add(new BaseXmlParser._XmlData(key, markerID, shadow, null));		
-					// Dictionary.Add throws on a duplicate marker id, which stops parsing before
-					// ParsingDone is set.
-					IdDictionary.Add(markerID, DataList.Count-1);
+					// A marker id met again, in this file or a later parse, points at the later entry.
+					IdDictionary[markerID] = DataList.Count-1;
 				}
 				
 				if(DataList.Count == 0)

@@ -76,6 +76,7 @@ namespace GartaLin
             // Waits for the download to finish before reading its text.
             yield return www;
             doc.LoadXml(www.text);
+            www.Dispose();
             XmlNodeList rootList = doc.GetElementsByTagName("Target");
             if(rootList.Count > 0)
             {
@@ -105,15 +106,15 @@ namespace GartaLin
                         }
                     }
                     DataList.Add(new XmlData(targetName, trackableName, baseScale));
-                    // Throws if two Target elements share a Name or one has no Name. The stored
-                    // index is this entry's position in DataList, so the third target maps to 2.
-                    IndexDictionary.Add(targetName, DataList.Count - 1);
+                    // Throws if a Target has no Name; a Name met again points at the later entry. The
+                    // stored index is this entry's position in DataList, so the third target maps to 2.
+                    IndexDictionary[targetName] = DataList.Count - 1;
                 }
+            }
 
-                if(DataList.Count == 0)
-                {
-                    Debug.LogError("There is no Titles");
-                }
+            if(DataList.Count == 0)
+            {
+                Debug.LogError("There is no Titles");
             }
             Debug.LogWarning("++++++++++ImageTargetXmlParser.Parse()++++++++++");
             // Set only after every target is added.

@@ -20,8 +20,8 @@ public class ProductConfigXmlParser : MonoBehaviour
 	public 						bool										ParsingDone = false;
 	public 						List<ProductConfigData>	DataList = null;
 	/// <summary>
-	/// Maps product name to its position in DataList; static, so it outlives the instance and keeps
-	/// every name added before.
+	/// Maps product name to its position in DataList; static, so it outlives the instance, and a later
+	/// parse of the same names points them at its own list.
 	/// </summary>
 	private static Dictionary<string, int> IndexDictionary = new Dictionary<string, int>();
 
@@ -353,6 +353,7 @@ public class ProductConfigXmlParser : MonoBehaviour
 			GlobalObjectUtilities.ErrorDlgObj.transform.FindChild("Label").GetComponent<UILabel>().text
 				= "Currently, Server not stabilized\r\nPleas try again later.";
 			GlobalObjectUtilities.ErrorDlgObj.SetActive(true);
+			www.assetBundle.Unload(true);
 			yield break;
 		}
 		doc.LoadXml(textXml.ToString());
@@ -423,9 +424,9 @@ public class ProductConfigXmlParser : MonoBehaviour
 				// A Product with a missing child keeps null for it, and a getter reading a member
 				// of that child throws.
 				DataList.Add(new ProductConfigData(name, ads, gartalinAds, productUrl, shopUrl, bundleList, assetBundleXmlUrl, assetBundleXmlVersion));
-				// Add throws on a repeated or null Name; that error ends the coroutine with
-				// ParsingDone false and the later products unread.
-				IndexDictionary.Add(name, DataList.Count-1);
+				// A repeated Name points at the later product; a null Name throws, which ends the
+				// coroutine with ParsingDone false and the later products unread.
+				IndexDictionary[name] = DataList.Count-1;
 			}
 			
 			if(DataList.Count == 0) {
@@ -517,9 +518,12 @@ public class ProductConfigXmlParser : MonoBehaviour
 
 	List<SceneBundleData> ParseSceneAsset(XmlNode adsRoot) {
 		List<SceneBundleData> list = new List<SceneBundleData>();
-		// Every child counts as a scene entry, so comments or stray nodes add an empty one with
-		// Index 0, which GetLoadLevelNameByIndex(0) can then match.
+		// Every child but a comment counts as a scene entry, so a stray node adds an empty one
+		// with Index 0, which GetLoadLevelNameByIndex(0) can then match.
 		foreach(XmlNode childNode in adsRoot.ChildNodes) {
+			if(childNode.Name == "#comment") {
+				continue;
+			}
 			SceneBundleData sbd = new SceneBundleData();
 			// Unknown tags are skipped with no log, unlike the other parsers.
 			foreach(XmlNode tmpNode in childNode.ChildNodes) {

@@ -139,5 +139,7 @@ namespace UnityEngine
 		public byte[] bytes { get { return data ?? new byte[0]; } }
 		public AssetBundle assetBundle { get { return bundle; } }
 		public Texture2D texture { get { return new Texture2D { name = Path.GetFileNameWithoutExtension(path ?? "") }; } }
+		/// <summary>Lets the downloaded data go; text and bytes are empty after it.</summary>
+		public void Dispose() { data = null; }
 	}
 }
