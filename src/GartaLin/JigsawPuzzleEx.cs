@@ -18,11 +18,11 @@ namespace GartaLin
 		protected override void Awake () 
 		{
 			string matLineH = "Assets/GartaLin/Products/Jigsaw Puzzle Pack 1.8/Jigsaw/Materials/lines-horizontal.mat";
-			matLineH = "Assets/GartaLin/Products/Jigsaw Puzzle Pack 1.8/Jigsaw/Materials/scatteredPieces.mat";
-			scatteredPieces = (Material)Resources.LoadAssetAtPath ( matLineH, typeof(Material) );
+			matLineH = "Jigsaw/Materials/scatteredPieces";
+			scatteredPieces = (Material)Resources.Load ( matLineH, typeof(Material) );
 			
-			matLineH = "Assets/GartaLin/Products/Jigsaw Puzzle Pack 1.8/Jigsaw/Materials/pieceBase.mat";
-			pieceBase = (Material)Resources.LoadAssetAtPath ( matLineH, typeof(Material) );
+			matLineH = "Jigsaw/Materials/pieceBase";
+			pieceBase = (Material)Resources.Load ( matLineH, typeof(Material) );
 			
 			if(cam == null)
 			{

@@ -75,8 +75,6 @@ namespace UnityEngine
 		public static Object Load(string path) { return Content.Load(Folder, path, null, cache); }
 		public static Object Load(string path, Type type) { return Content.Load(Folder, path, type, cache); }
 		public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
-		/// <summary>Editor-only in Unity: on a device it returns null.</summary>
-		public static Object LoadAssetAtPath(string path, Type type) { return null; }
 		public static void UnloadAsset(Object o) { }
 	}
 
