@@ -52,7 +52,7 @@ public class DetailsBoxHandler : MonoBehaviour
 		defenseSprite = transform.FindChild("Power/Defense/Sprite").GetComponent<UISprite>();
 		sizeSprite = transform.FindChild("Size/Sprite").GetComponent<UISprite>();
 		
-		// Unsubscribed in OnDestroy only in Normal mode, matching the mode this box is built in.
+		// Subscribed in every mode, and OnDestroy always unsubscribes them too.
 		ItemGenerator.OnItemSelected += new ItemGenerator.ItemSelectedNotification(OnItemSelected);
 		ToolBoxHandler.OnViewModeChanged += new ToolBoxHandler.ViewModeChangeNotification(OnViewModeChanged);
 	}	
@@ -90,11 +90,8 @@ public class DetailsBoxHandler : MonoBehaviour
 	{		
 		CNJoystickEx.OnFingerTouch -= new CNJoystickEx.FingerTouchNotification(OnFingerTouchInJoystick);
 
-		if (GartaLinConfig.appRunMode == GartaLinConfig.AppRunMode.Normal) 
-		{			
-			ItemGenerator.OnItemSelected -= new ItemGenerator.ItemSelectedNotification(OnItemSelected);
-			ToolBoxHandler.OnViewModeChanged -= new ToolBoxHandler.ViewModeChangeNotification(OnViewModeChanged);
-		}
+		ItemGenerator.OnItemSelected -= new ItemGenerator.ItemSelectedNotification(OnItemSelected);
+		ToolBoxHandler.OnViewModeChanged -= new ToolBoxHandler.ViewModeChangeNotification(OnViewModeChanged);
 	}
 		
 	//<!--------------------------------------------------------------------->
@@ -204,7 +201,7 @@ public class DetailsBoxHandler : MonoBehaviour
 		
 		gameObject.SetActive(true);		
 		// Refreshes content only if a selection arrived during observe mode; otherwise the
-		// previous content is reshown.
+		// previous content is reshown, and its hide timer, stopped with the box, starts again.
 		if (bShowAfterObserve)
 		{
 			bShowAfterObserve = false;
@@ -219,6 +216,10 @@ public class DetailsBoxHandler : MonoBehaviour
 			
 			SetDetailsInfo(currentItemId);
 			
+			StartCoroutine("AutoHide");
+		}
+		else
+		{
 			StartCoroutine("AutoHide");
 		}
 	}	
