@@ -204,15 +204,16 @@ namespace SolarSystem
 				// Distance moved = time * speed.
 		        float distCovered = (Time.time - startTime) * speed;
 				
-				// Fraction of journey completed = current distance divided by total distance.
-				float fracJourney = distCovered / journeyLength;
+				// Fraction of journey completed = current distance divided by total distance; a
+				// journey of length 0 (the camera is already there) is complete.
+				float fracJourney = journeyLength > 0.0f ? distCovered / journeyLength : 1.0f;
 				
 				distance = Vector3.Distance(mainCamera.gameObject.transform.position, planetCamera.transform.position);
 				
 				// Speed scales with the share of the journey already covered, capped at 7 when the
 				// camera arrives, e.g. 3 of 10 units covered gives 2.1. The floor below keeps the
 				// start from stalling at 0.
-				speed = 7.0f * ((journeyLength - distance) / journeyLength);
+				speed = journeyLength > 0.0f ? 7.0f * ((journeyLength - distance) / journeyLength) : 7.0f;
 				
 				if(speed < 0.5f)
 				{
