@@ -91,6 +91,12 @@ namespace GartaLinTests
 			// A planet has no eat, attack or roar clip.
 			foreach (string button in new[] { "ButtonEat", "ButtonAttack", "ButtonRoar" }) Assert.False(ARTests.Find(Buttons + "/" + button).activeSelf);
 			Assert.False(GartaLinUtilities.CNControlCameraObj.activeSelf);
+
+			// The next page's animal can move again.
+			EngineHost.Lost("FrameMarker800");
+			Found("FrameMarker0/Dog");
+			Assert.True(GartaLinUtilities.PlayerSetupObj.GetComponent<CharacterController>().enabled);
+			Assert.True(GartaLinUtilities.PlayerSetupObj.GetComponent<PictureBook.PlayerSetupHandler>().enabled);
 		}
 
 		[Fact]

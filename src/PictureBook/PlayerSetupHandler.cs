@@ -462,6 +462,11 @@ namespace PictureBook
                 playerHandler = null;
             }
 
+            // A Planets page before may have disabled the CharacterController and this component;
+            // the Planets branch below disables them again.
+            this.GetComponent<CharacterController>().enabled = true;
+            this.enabled = true;
+
             GameObject playerObj = GartaLinUtilities.PlayerObj;
             if (category == PictureBookConfig._Category.Dinosaurs)
             {
