@@ -324,9 +324,9 @@ namespace PictureBook
                     controller3D.enabled = false;
                 }
             }
-            // Every path that reaches this point ends with controller3D enabled, even where a
-            // branch above just disabled it; only the CNControlCameraObj state set above differs.
-            controller3D.enabled = true;
+            // controller3D follows the controls shown or hidden above; the CharacterController
+            // always comes back.
+            controller3D.enabled = GartaLin.GartaLinUtilities.CNControlCameraObj.activeSelf;
             this.GetComponent<CharacterController>().enabled = true;
         }
 
@@ -393,8 +393,9 @@ namespace PictureBook
                     controller3D.enabled = true;
                 }
             }
-            // As in OnViewModeChanged, controller3D ends up enabled whichever branch ran above.
-            controller3D.enabled = true;
+            // As in OnViewModeChanged, controller3D follows the controls and the CharacterController
+            // comes back.
+            controller3D.enabled = GartaLinUtilities.CNControlCameraObj.activeSelf;
             this.GetComponent<CharacterController>().enabled = true;
         }
 
