@@ -269,8 +269,9 @@ namespace PictureBook
             {
                 int itemId = GartaLin.GartaLinUtilities.NGUI_ItemSelectorObj
                     .GetComponent<GartaLin.ItemGenerator>().CurrentItemID;
-                // -1 means no item is chosen yet, so there is nothing to move.
-                if (itemId == -1/*default*/)
+                // -1 means no item is chosen yet, so there is nothing to move; Planets has no
+                // movement.
+                if (itemId == -1/*default*/ || PictureBookConfig.Category == PictureBookConfig._Category.Planets)
                 {
                     GartaLin.GartaLinUtilities.CNControlCameraObj.SetActive(false);
                     controller3D.enabled = false;
@@ -325,9 +326,9 @@ namespace PictureBook
                 }
             }
             // controller3D follows the controls shown or hidden above; the CharacterController
-            // always comes back.
+            // comes back unless this component is off (Planets, which has no movement).
             controller3D.enabled = GartaLin.GartaLinUtilities.CNControlCameraObj.activeSelf;
-            this.GetComponent<CharacterController>().enabled = true;
+            this.GetComponent<CharacterController>().enabled = this.enabled;
         }
 
         /// <summary>
@@ -394,9 +395,9 @@ namespace PictureBook
                 }
             }
             // As in OnViewModeChanged, controller3D follows the controls and the CharacterController
-            // comes back.
+            // comes back unless this component is off (Planets).
             controller3D.enabled = GartaLinUtilities.CNControlCameraObj.activeSelf;
-            this.GetComponent<CharacterController>().enabled = true;
+            this.GetComponent<CharacterController>().enabled = this.enabled;
         }
 
         /// <summary>
