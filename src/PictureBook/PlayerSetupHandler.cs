@@ -545,9 +545,10 @@ namespace PictureBook
             else
             {
                 Debug.LogError("");
+                return;
             }
-            // Only the category branches above assign playerHandler; when none matches, it is
-            // still null at this line.
+            // Only the category branches above assign playerHandler; when none matches, the
+            // method has returned above.
             playerHandler.PlayerTransform = targetChildObj.transform;
 
             // Only ARMarkerMode hides the controls for Planets here; in other modes the code below

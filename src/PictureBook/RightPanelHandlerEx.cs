@@ -167,6 +167,7 @@ namespace PictureBook
             }
             else {
                 Debug.LogError(string.Empty);
+                yield break;
             }
 
 
