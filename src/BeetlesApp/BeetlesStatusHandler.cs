@@ -44,8 +44,8 @@ namespace BeetlesApp
 			}
 		}
 		
-		// After this error aniSpeed stays null, so a Walk or RunFast clip below will throw when
-		// its speed is read.
+		// After this error aniSpeed stays null, so the Walk and RunFast clips below keep their
+		// speed.
 		if(aniSpeed == null)
 		{
 			UnityEngine.Debug.LogError("Fail to find AnimalData!!!!!, this.gameObject.name:" + this.gameObject.name);
@@ -75,7 +75,7 @@ namespace BeetlesApp
 		{
 			UnityEngine.Debug.LogWarning("This GameObject(" + this.gameObject.name + ") has not Walk animation");
 		}
-		else
+		else if(aniSpeed != null)
 		{
 			_animation[ObjectStatusHandler.Walk].speed = aniSpeed.Walk;
 		}
@@ -84,7 +84,7 @@ namespace BeetlesApp
 		{
 			UnityEngine.Debug.LogWarning("This GameObject(" + this.gameObject.name + ") has not RunFast animation");
 		}
-		else
+		else if(aniSpeed != null)
 		{
 			_animation[ObjectStatusHandler.RunFast].speed = aniSpeed.RunFast;
 		}

@@ -80,10 +80,9 @@ namespace BirdsApp
 				Debug.LogWarning("This GameObject("
 					+gameObject.name+") has not Roar animation");
 			}
-			else
+			else if (animationSpeed != null)
 			{
-				// Throws a NullReferenceException when no XML entry matched, since animationSpeed
-				// is still null.
+				// When no XML entry matched, animationSpeed is null and the clip keeps its speed.
 				_animation[Roar].speed = animationSpeed.Roar;
 			}
 		}

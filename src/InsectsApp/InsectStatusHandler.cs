@@ -70,8 +70,8 @@ namespace InsectsApp
 				}
 			}
 			
-			// Continues after logging, so a missing entry throws below when a present animation
-			// needs its speed.
+			// Continues after logging; with a missing entry the present animations below keep
+			// their speed.
 			if(animationSpeed == null)
 			{
 				Debug.LogError("Fail to find AnimalData!!!!!, this.gameObject.name:" + this.gameObject.name);
@@ -81,7 +81,7 @@ namespace InsectsApp
 			{
 				Debug.LogWarning("This GameObject(" + this.gameObject.name + ") has not Roar animation");
 			}
-			else
+			else if(animationSpeed != null)
 			{
 				_animation[GartaLin.ObjectStatusHandler.Roar].speed = animationSpeed.Roar;
 			}
@@ -90,7 +90,7 @@ namespace InsectsApp
 			{
 				Debug.LogWarning("This GameObject(" + this.gameObject.name + ") has not Walk animation");
 			}
-			else
+			else if(animationSpeed != null)
 			{
 				_animation[GartaLin.ObjectStatusHandler.Walk].speed = animationSpeed.Walk;
 			}
@@ -99,7 +99,7 @@ namespace InsectsApp
 			{
 				Debug.LogWarning("This GameObject(" + this.gameObject.name + ") has not RunFast animation");
 			}
-			else
+			else if(animationSpeed != null)
 			{
 				_animation[GartaLin.ObjectStatusHandler.RunFast].speed = animationSpeed.RunFast;
 			}
