@@ -26,11 +26,10 @@ namespace BirdsApp
 			}
 			else if (GartaLinConfig.appRunMode == GartaLinConfig.AppRunMode.ARMarkerMode)
 			{
-				// ARUserDefined mode also ends up in the error branch below and keeps the base
-				// speed.
+				// ARUserDefined mode goes with ARImageMode below and keeps the base speed.
 				movementSpeed = 0.5f;// Because marker too small for ctrl, the speed need slower
 			}
-			else if (GartaLinConfig.appRunMode == GartaLinConfig.AppRunMode.ARImageMode)
+			else if (GartaLinConfig.appRunMode == GartaLinConfig.AppRunMode.ARImageMode || GartaLinConfig.appRunMode == GartaLinConfig.AppRunMode.ARUserDefined)
 			{
 				// nothing to do
 			}

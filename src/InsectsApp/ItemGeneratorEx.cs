@@ -49,7 +49,7 @@ namespace InsectsApp
 			{
 				DestroyImmediate(gameObject);
 			}
-			else if(GartaLinConfig.appRunMode == GartaLinConfig.AppRunMode.ARImageMode)
+			else if(GartaLinConfig.appRunMode == GartaLinConfig.AppRunMode.ARImageMode || GartaLinConfig.appRunMode == GartaLinConfig.AppRunMode.ARUserDefined)
 			{
 				DestroyImmediate(gameObject);
 			}

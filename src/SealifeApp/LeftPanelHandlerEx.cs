@@ -3,7 +3,7 @@ using GartaLin;
 
 namespace SealifeApp {
 /// <summary>
-/// Only Normal mode has a left panel; in either AR mode the panel object is destroyed.
+/// Only Normal mode has a left panel; in the AR modes the panel object is destroyed.
 /// </summary>
 public class LeftPanelHandlerEx : LeftPanelHandler {
 	protected override void Awake () {
@@ -15,7 +15,7 @@ public class LeftPanelHandlerEx : LeftPanelHandler {
 			detailsBoxObj.SetActive(false);
 		} else if(GartaLinConfig.appRunMode == GartaLinConfig.AppRunMode.ARMarkerMode) {
 			Destroy(gameObject);
-		} else if(GartaLinConfig.appRunMode == GartaLinConfig.AppRunMode.ARImageMode) {
+		} else if(GartaLinConfig.appRunMode == GartaLinConfig.AppRunMode.ARImageMode || GartaLinConfig.appRunMode == GartaLinConfig.AppRunMode.ARUserDefined) {
 			Destroy(gameObject);
 		} else {
 			Debug.LogError("Unhandled GartaLinConfig.appRunMode:" + GartaLinConfig.appRunMode);
