@@ -49,7 +49,7 @@ namespace DomesticApp
 				// before any other component on it runs Start.
 				DestroyImmediate(gameObject);
 			}
-			else if(GartaLinConfig.appRunMode == GartaLinConfig.AppRunMode.ARImageMode)
+			else if(GartaLinConfig.appRunMode == GartaLinConfig.AppRunMode.ARImageMode || GartaLinConfig.appRunMode == GartaLinConfig.AppRunMode.ARUserDefined)
 			{
 				DestroyImmediate(gameObject);
 			}

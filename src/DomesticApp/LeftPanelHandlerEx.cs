@@ -23,7 +23,7 @@ namespace DomesticApp
 			{
 				Destroy(gameObject);
 			}
-			else if(GartaLinConfig.appRunMode == GartaLinConfig.AppRunMode.ARImageMode)
+			else if(GartaLinConfig.appRunMode == GartaLinConfig.AppRunMode.ARImageMode || GartaLinConfig.appRunMode == GartaLinConfig.AppRunMode.ARUserDefined)
 			{
 				Destroy(gameObject);
 			}

@@ -22,7 +22,7 @@ namespace DomesticApp
 				movementSpeed = 9;
 			} else if (GartaLinConfig.appRunMode == GartaLinConfig.AppRunMode.ARMarkerMode) {
 				movementSpeed = 0.5f;
-			} else if (GartaLinConfig.appRunMode == GartaLinConfig.AppRunMode.ARImageMode) {
+			} else if (GartaLinConfig.appRunMode == GartaLinConfig.AppRunMode.ARImageMode || GartaLinConfig.appRunMode == GartaLinConfig.AppRunMode.ARUserDefined) {
 			} else {
 				Debug.LogError ("Unhandled GartaLinConfig.appRunMode:" + GartaLinConfig.appRunMode);
 			}

@@ -26,7 +26,7 @@ namespace InsectsApp
 			{
 				Destroy(gameObject);
 			}
-			else if (GartaLinConfig.appRunMode == GartaLinConfig.AppRunMode.ARImageMode)
+			else if (GartaLinConfig.appRunMode == GartaLinConfig.AppRunMode.ARImageMode || GartaLinConfig.appRunMode == GartaLinConfig.AppRunMode.ARUserDefined)
 			{
 				Destroy(gameObject);
 			}

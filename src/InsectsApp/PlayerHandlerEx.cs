@@ -49,7 +49,7 @@ namespace InsectsApp
 			{
 				movementSpeed = 0.5f;
 			}
-			else if(GartaLinConfig.appRunMode == GartaLinConfig.AppRunMode.ARImageMode)
+			else if(GartaLinConfig.appRunMode == GartaLinConfig.AppRunMode.ARImageMode || GartaLinConfig.appRunMode == GartaLinConfig.AppRunMode.ARUserDefined)
 			{
 			}
 			else

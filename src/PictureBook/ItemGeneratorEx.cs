@@ -49,7 +49,7 @@ namespace PictureBook
 				// DestroyImmediate so the item list never exists for the rest of the AR frame.
 				DestroyImmediate(gameObject);	
 			}
-			else if (GartaLinConfig.appRunMode == GartaLinConfig.AppRunMode.ARImageMode)
+			else if (GartaLinConfig.appRunMode == GartaLinConfig.AppRunMode.ARImageMode || GartaLinConfig.appRunMode == GartaLinConfig.AppRunMode.ARUserDefined)
 			{
 				DestroyImmediate(gameObject);	
 			}

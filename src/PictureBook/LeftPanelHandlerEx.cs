@@ -15,7 +15,7 @@ namespace PictureBook
 {
     /// <summary>
     /// Picks the details box for the current picture-book category; it exists only in Normal mode,
-    /// and in either AR mode the panel removes itself.
+    /// and in the AR modes the panel removes itself.
     /// </summary>
     public class LeftPanelHandlerEx : LeftPanelHandler
     {
@@ -85,11 +85,11 @@ namespace PictureBook
                 detailsBoxObj.SetActive(false);
             }
             else if(GartaLinConfig.appRunMode == GartaLinConfig.AppRunMode.ARMarkerMode) {
-                // In both AR modes the left panel is not used, so the object is destroyed during
+                // In the AR modes the left panel is not used, so the object is destroyed during
                 // Awake and nothing else in this method runs.
                 Destroy(this.gameObject);
             }
-            else if (GartaLinConfig.appRunMode == GartaLinConfig.AppRunMode.ARImageMode) {
+            else if (GartaLinConfig.appRunMode == GartaLinConfig.AppRunMode.ARImageMode || GartaLinConfig.appRunMode == GartaLinConfig.AppRunMode.ARUserDefined) {
                 Destroy(this.gameObject);
             }
             else {

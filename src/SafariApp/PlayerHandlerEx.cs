@@ -33,7 +33,7 @@ namespace SafariApp
 			{
 				movementSpeed = 0.5f;
 			}
-			else if (GartaLinConfig.appRunMode == GartaLinConfig.AppRunMode.ARImageMode)
+			else if (GartaLinConfig.appRunMode == GartaLinConfig.AppRunMode.ARImageMode || GartaLinConfig.appRunMode == GartaLinConfig.AppRunMode.ARUserDefined)
 			{
 
 			}

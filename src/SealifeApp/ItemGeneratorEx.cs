@@ -5,7 +5,7 @@ using GartaLin;
 namespace SealifeApp {
 
 	/// <summary>
-	/// In Normal mode this builds the scrollable item list; in either AR mode the whole object is
+	/// In Normal mode this builds the scrollable item list; in the AR modes the whole object is
 	/// destroyed at once, so nothing else in Awake runs there.
 	/// </summary>
 	public class ItemGeneratorEx : ItemGenerator {
@@ -41,7 +41,7 @@ namespace SealifeApp {
 				IT_GestureEx.OnDisabledUserInteractionE += OnDisabledUserInteractionE;
 			}  else if(GartaLinConfig.appRunMode == GartaLinConfig.AppRunMode.ARMarkerMode) {
 				DestroyImmediate(this.gameObject);
-			} else if(GartaLinConfig.appRunMode == GartaLinConfig.AppRunMode.ARImageMode) {
+			} else if(GartaLinConfig.appRunMode == GartaLinConfig.AppRunMode.ARImageMode || GartaLinConfig.appRunMode == GartaLinConfig.AppRunMode.ARUserDefined) {
 				DestroyImmediate(this.gameObject);
 			} else {
 				Debug.LogError(string.Empty);
