@@ -269,8 +269,9 @@ namespace PictureBook
             {
                 int itemId = GartaLin.GartaLinUtilities.NGUI_ItemSelectorObj
                     .GetComponent<GartaLin.ItemGenerator>().CurrentItemID;
-                // -1 means no item is chosen yet, so there is nothing to move.
-                if (itemId == -1/*default*/)
+                // -1 means no item is chosen yet, so there is nothing to move; Planets has no
+                // movement.
+                if (itemId == -1/*default*/ || PictureBookConfig.Category == PictureBookConfig._Category.Planets)
                 {
                     GartaLin.GartaLinUtilities.CNControlCameraObj.SetActive(false);
                     controller3D.enabled = false;
@@ -324,10 +325,10 @@ namespace PictureBook
                     controller3D.enabled = false;
                 }
             }
-            // Every path that reaches this point ends with controller3D enabled, even where a
-            // branch above just disabled it; only the CNControlCameraObj state set above differs.
-            controller3D.enabled = true;
-            this.GetComponent<CharacterController>().enabled = true;
+            // controller3D follows the controls shown or hidden above; the CharacterController
+            // comes back unless this component is off (Planets, which has no movement).
+            controller3D.enabled = GartaLin.GartaLinUtilities.CNControlCameraObj.activeSelf;
+            this.GetComponent<CharacterController>().enabled = this.enabled;
         }
 
         /// <summary>
@@ -393,9 +394,10 @@ namespace PictureBook
                     controller3D.enabled = true;
                 }
             }
-            // As in OnViewModeChanged, controller3D ends up enabled whichever branch ran above.
-            controller3D.enabled = true;
-            this.GetComponent<CharacterController>().enabled = true;
+            // As in OnViewModeChanged, controller3D follows the controls and the CharacterController
+            // comes back unless this component is off (Planets).
+            controller3D.enabled = GartaLinUtilities.CNControlCameraObj.activeSelf;
+            this.GetComponent<CharacterController>().enabled = this.enabled;
         }
 
         /// <summary>
@@ -461,6 +463,11 @@ namespace PictureBook
                 Object.DestroyImmediate(playerHandler);
                 playerHandler = null;
             }
+
+            // A Planets page before may have disabled the CharacterController and this component;
+            // the Planets branch below disables them again.
+            this.GetComponent<CharacterController>().enabled = true;
+            this.enabled = true;
 
             GameObject playerObj = GartaLinUtilities.PlayerObj;
             if (category == PictureBookConfig._Category.Dinosaurs)
@@ -538,9 +545,10 @@ namespace PictureBook
             else
             {
                 Debug.LogError("");
+                return;
             }
-            // Only the category branches above assign playerHandler; when none matches, it is
-            // still null at this line.
+            // Only the category branches above assign playerHandler; when none matches, the
+            // method has returned above.
             playerHandler.PlayerTransform = targetChildObj.transform;
 
             // Only ARMarkerMode hides the controls for Planets here; in other modes the code below
