@@ -71,6 +71,7 @@ namespace InsectsApp
       WWW www = new WWW(xmlPath);
       yield return www;
       doc.LoadXml(www.text);
+      www.Dispose();
 
       XmlNodeList root_list = doc.GetElementsByTagName("Object");
       if (root_list.Count <= 0)
