@@ -201,7 +201,7 @@ public class DetailsBoxHandler : MonoBehaviour
 		
 		gameObject.SetActive(true);		
 		// Refreshes content only if a selection arrived during observe mode; otherwise the
-		// previous content is reshown, and its hide timer, stopped with the box, starts again.
+		// previous content is reshown. Either way the hide timer, stopped with the box, starts again.
 		if (bShowAfterObserve)
 		{
 			bShowAfterObserve = false;
@@ -215,13 +215,8 @@ public class DetailsBoxHandler : MonoBehaviour
 			typewriterEffect.charsPerSecond = 40;
 			
 			SetDetailsInfo(currentItemId);
-			
-			StartCoroutine("AutoHide");
 		}
-		else
-		{
-			StartCoroutine("AutoHide");
-		}
+		StartCoroutine("AutoHide");
 	}	
 	
 	private bool bShowAfterObserve = false;

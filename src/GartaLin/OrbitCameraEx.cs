@@ -85,14 +85,9 @@ public class OrbitCameraEx: OrbitCam {
 
 		// Do orbit
 		transform.rotation *= Quaternion.Euler(-orbitSpeed.y, orbitSpeed.x, rotateSpeed);
-		// zoom
-		if (transform.parent != null) {
-			// The offset is taken along the freshly rotated local z, so the camera sits dist units
-			// from center along its view axis.
-			transform.position = transform.TransformPoint(new Vector3(0, 0, dist));
-		} else {
-			transform.position = transform.TransformPoint(new Vector3(0, 0, dist));
-		}
+		// zoom: the offset is taken along the freshly rotated local z, so the camera sits dist
+		// units from center along its view axis, with or without a parent.
+		transform.position = transform.TransformPoint(new Vector3(0, 0, dist));
 
 		// This is per-frame damping. At 60 fps, orbit speed keeps 1 - 3/60 = 95 % per frame, and
 		// rotate and zoom keep about 93 %.
