@@ -124,7 +124,7 @@ namespace GartaLin
 			{
 				Debug.LogError("");
 
-				ProductConfigXmlParser productConfig = this.gameObject.AddComponent<ProductConfigXmlParser>();
+				this.gameObject.AddComponent<ProductConfigXmlParser>();
 
 				while(ProductConfigXmlParser.Instance.ParsingDone == false)
 				{

@@ -106,18 +106,17 @@ public class DetailsBoxHandler : MonoBehaviour
 	//<!--------------------------------------------------------------------->
 	protected virtual string GetName(int itemId)
 	{
-		string name = LanguageXmlParser.GetWord(DefaultObjXmlParser.GetName(itemId));
-		return name;	
+		return LanguageXmlParser.GetWord(DefaultObjXmlParser.GetName(itemId));
 	}	
 	
 	//<!--------------------------------------------------------------------->
 	protected virtual void SetDetailsInfo(int itemId)
 	{
-		string attackSpriteName = DefaultObjXmlParser.GetName(itemId);
+		string sizeSpriteName = DefaultObjXmlParser.GetName(itemId);
 		string atlasPath = "Size/Dinosaurs/Size_Dinosaurs";
 		UIAtlas atlas = Resources.Load(atlasPath, typeof(UIAtlas)) as UIAtlas;
 		sizeSprite.atlas = atlas;
-		sizeSprite.spriteName = attackSpriteName;
+		sizeSprite.spriteName = sizeSpriteName;
 	}
 	
 	//<!--------------------------------------------------------------------->

@@ -75,8 +75,7 @@ namespace GartaLin
 		{
 			if(GartaLinConfig.TestLocalModels)
 			{
-				GameObject tempObj = Resources.Load("Jigsaw/Jigsaw") as GameObject;
-				jigsawPuzzle.jigsawObj = tempObj;
+				jigsawPuzzle.jigsawObj = Resources.Load("Jigsaw/Jigsaw") as GameObject;
 				jigsawPuzzle.Prepare();
 			}
 			else
