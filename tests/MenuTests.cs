@@ -44,7 +44,7 @@ namespace GartaLinTests
 			ClearStatic(typeof(AssetBundleXmlParser), "IndexDictionary");
 			AssetBundleXmlParser.DataList = null;
 			AssetBundleXmlParser.ParsingDone = false;
-			ClearStatic(typeof(LanguageXmlParser), "IndexDictionary");
+			ClearStatic(typeof(LanguageXmlParser), "WordDictionary");
 			LanguageXmlParser.ParsingPhase = 0;
 			ClearStatic(typeof(BaseXmlParser), "dataDictionary");
 			DomesticXmlParser.IdDictionary.Clear();

@@ -17,12 +17,12 @@ namespace GartaLin
 		
 		protected override void Awake () 
 		{
-			string matLineH = "Assets/GartaLin/Products/Jigsaw Puzzle Pack 1.8/Jigsaw/Materials/lines-horizontal.mat";
-			matLineH = "Jigsaw/Materials/scatteredPieces";
-			scatteredPieces = (Material)Resources.Load ( matLineH, typeof(Material) );
+			string materialPath = "Assets/GartaLin/Products/Jigsaw Puzzle Pack 1.8/Jigsaw/Materials/lines-horizontal.mat";
+			materialPath = "Jigsaw/Materials/scatteredPieces";
+			scatteredPieces = (Material)Resources.Load ( materialPath, typeof(Material) );
 			
-			matLineH = "Jigsaw/Materials/pieceBase";
-			pieceBase = (Material)Resources.Load ( matLineH, typeof(Material) );
+			materialPath = "Jigsaw/Materials/pieceBase";
+			pieceBase = (Material)Resources.Load ( materialPath, typeof(Material) );
 			
 			if(cam == null)
 			{

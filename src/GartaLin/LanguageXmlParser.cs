@@ -18,14 +18,14 @@ public class LanguageXmlParser : MonoBehaviour
 	public static int ParsingPhase = 0;		// 0: Not started, 1: Early Xml Parsing, 2: Late Xml Parsing, 3: Parsed
 	public TextAsset EarlyLanguageXml;
 	public TextAsset LateLanguageXml;
-	private static Dictionary<string, string> IndexDictionary = new Dictionary<string, string>();
+	private static Dictionary<string, string> WordDictionary = new Dictionary<string, string>();
 	#endregion
 
 	#region B:MonoBehaviour Functions
 	public static string GetWord(string key) 
 	{
 		string word;
-		if(IndexDictionary.TryGetValue(key, out word) == false) {
+		if(WordDictionary.TryGetValue(key, out word) == false) {
 			// An unknown key comes back unchanged, so text shows the key itself until the late
 			// list has loaded.
 			return key;
@@ -92,19 +92,19 @@ public class LanguageXmlParser : MonoBehaviour
 				if(GartaLinConfig.mySystemLanauage == SystemLanguage.Korean) {
 					// No try here, unlike the late pass: a duplicate or missing Key throws and
 					// stops InitParse before the late coroutine starts.
-					IndexDictionary.Add(keyword, kor);
+					WordDictionary.Add(keyword, kor);
 				}
 				else if(GartaLinConfig.mySystemLanauage == SystemLanguage.English) {
-					IndexDictionary.Add(keyword, eng);
+					WordDictionary.Add(keyword, eng);
 				}
 				else if(GartaLinConfig.mySystemLanauage == SystemLanguage.Chinese) {
-					IndexDictionary.Add(keyword, chn);
+					WordDictionary.Add(keyword, chn);
 				} 
 				else {
-					IndexDictionary.Add(keyword, eng);
+					WordDictionary.Add(keyword, eng);
 				}
 			}
-			if(IndexDictionary.Count == 0) {
+			if(WordDictionary.Count == 0) {
 				Debug.LogError("There is no Titles");
 			} 
 			else {
@@ -156,22 +156,22 @@ public class LanguageXmlParser : MonoBehaviour
 				// is the one kept.
 				try {
 				if(GartaLinConfig.mySystemLanauage == SystemLanguage.Korean) {
-					IndexDictionary.Add(keyword, kor);
+					WordDictionary.Add(keyword, kor);
 				}
 				else if(GartaLinConfig.mySystemLanauage == SystemLanguage.English) {
-						IndexDictionary.Add(keyword, eng);			
+						WordDictionary.Add(keyword, eng);			
 				}
 				else if(GartaLinConfig.mySystemLanauage == SystemLanguage.Chinese) {
-					IndexDictionary.Add(keyword, chn);
+					WordDictionary.Add(keyword, chn);
 				} 
 				else {
-					IndexDictionary.Add(keyword, eng);
+					WordDictionary.Add(keyword, eng);
 				}
 				} catch(Exception e) {
 					Debug.LogError("keyword:"+keyword+", "+e.ToString());
 				}
 			}
-			if(IndexDictionary.Count == 0) {
+			if(WordDictionary.Count == 0) {
 				Debug.LogError("There is no Titles");
 			} 
 		}

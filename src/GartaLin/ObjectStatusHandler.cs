@@ -286,13 +286,13 @@ public class ObjectStatusHandler : MonoBehaviour {
 		if (index < 1 || index > 2) {
 			index = Random.Range(1, 3);
 		}
-		string animation_idle = "fly_0" + index;
-		AnimationClip clip = _animation.GetClip(animation_idle);
+		string clipName = "fly_0" + index;
+		AnimationClip clip = _animation.GetClip(clipName);
 		if (clip != null) {
 			_animation.CrossFade(clip.name);
 			_animation.wrapMode = WrapMode.Loop;
 		} else {
-			Debug.LogError("There is no " +  animation_idle + " Animation!!!!!!!!!!!!!");
+			Debug.LogError("There is no " +  clipName + " Animation!!!!!!!!!!!!!");
 		}
 	}
 	protected virtual IEnumerator PlayFlyStart() {
@@ -314,12 +314,12 @@ public class ObjectStatusHandler : MonoBehaviour {
 		if (index < 1 || index > 2) {
 			index = Random.Range(1, 3);
 		}
-		string animation_idle = "fly_0" + index;
-		AnimationClip clip = _animation.GetClip(animation_idle);
+		string clipName = "fly_0" + index;
+		AnimationClip clip = _animation.GetClip(clipName);
 		if (clip != null) {
-			_animation.CrossFadeQueued(animation_idle);
+			_animation.CrossFadeQueued(clipName);
 		} else {
-			Debug.LogError("There is no " +  animation_idle + " Animation!!!!!!!!!!!!!");
+			Debug.LogError("There is no " +  clipName + " Animation!!!!!!!!!!!!!");
 		}
 	}
 	protected virtual IEnumerator PlayFlyEnd() {

@@ -219,13 +219,13 @@ public class ProductConfigXmlParser : MonoBehaviour
 	/// </summary>
 	public static string GetLoadLevelNameByIndex(int index) {
 		string key = GartaLinConfig.ProductName;
-		int index1 = -1;
-		if(IndexDictionary.TryGetValue(key, out index1) == false){
+		int productIndex = -1;
+		if(IndexDictionary.TryGetValue(key, out productIndex) == false){
 			Debug.LogError("IndexDictionary.TryGetValue failed key:"+key);
 		}
-		for(int i=0; i<Instance.DataList[index1].SceneBundleList.Count; i++){
-			if(index == Instance.DataList[index1].SceneBundleList[i].Index){
-				return Instance.DataList[index1].SceneBundleList[i].Name;
+		for(int i=0; i<Instance.DataList[productIndex].SceneBundleList.Count; i++){
+			if(index == Instance.DataList[productIndex].SceneBundleList[i].Index){
+				return Instance.DataList[productIndex].SceneBundleList[i].Name;
 			}
 		}
 		return null;
@@ -259,26 +259,26 @@ public class ProductConfigXmlParser : MonoBehaviour
 	}
 	public static string GetLoadLevelUrl(int index) {
 		string key = GartaLinConfig.ProductName;
-		int index1 = -1;
-		if(IndexDictionary.TryGetValue(key, out index1) == false){
+		int productIndex = -1;
+		if(IndexDictionary.TryGetValue(key, out productIndex) == false){
 			Debug.LogError("IndexDictionary.TryGetValue failed key:"+key);
 		}
-		for(int i=0; i<Instance.DataList[index1].SceneBundleList.Count; i++){
-			if(index == Instance.DataList[index1].SceneBundleList[i].Index){
-				return Instance.DataList[index1].SceneBundleList[i].Url;
+		for(int i=0; i<Instance.DataList[productIndex].SceneBundleList.Count; i++){
+			if(index == Instance.DataList[productIndex].SceneBundleList[i].Index){
+				return Instance.DataList[productIndex].SceneBundleList[i].Url;
 			}
 		}
 		return null;
 	}
 	public static int GetLoadLevelVersion(int index) {
 		string key = GartaLinConfig.ProductName;
-		int index1 = -1;
-		if(IndexDictionary.TryGetValue(key, out index1) == false){
+		int productIndex = -1;
+		if(IndexDictionary.TryGetValue(key, out productIndex) == false){
 			Debug.LogError("IndexDictionary.TryGetValue failed key:"+key);
 		}
-		for(int i=0; i<Instance.DataList[index1].SceneBundleList.Count; i++){
-			if(index == Instance.DataList[index1].SceneBundleList[i].Index){
-				return Instance.DataList[index1].SceneBundleList[i].Version;
+		for(int i=0; i<Instance.DataList[productIndex].SceneBundleList.Count; i++){
+			if(index == Instance.DataList[productIndex].SceneBundleList[i].Index){
+				return Instance.DataList[productIndex].SceneBundleList[i].Version;
 			}
 		}
 		return -1;
@@ -497,9 +497,9 @@ public class ProductConfigXmlParser : MonoBehaviour
 		return gartalinAds;
 	}
 
-	ProductUrl ParseProductUrl(XmlNode adsRoot) {
+	ProductUrl ParseProductUrl(XmlNode productUrlRoot) {
 		ProductUrl productUrl = new ProductUrl();
-		foreach(XmlNode childNode in adsRoot.ChildNodes) {
+		foreach(XmlNode childNode in productUrlRoot.ChildNodes) {
 			if(childNode.Name == "Kor"){
 				productUrl.Kor = childNode.InnerText;
 			}
@@ -516,11 +516,11 @@ public class ProductConfigXmlParser : MonoBehaviour
 		return productUrl;
 	}
 
-	List<SceneBundleData> ParseSceneAsset(XmlNode adsRoot) {
+	List<SceneBundleData> ParseSceneAsset(XmlNode sceneBundlesRoot) {
 		List<SceneBundleData> list = new List<SceneBundleData>();
 		// Every child but a comment counts as a scene entry, so a stray node adds an empty one
 		// with Index 0, which GetLoadLevelNameByIndex(0) can then match.
-		foreach(XmlNode childNode in adsRoot.ChildNodes) {
+		foreach(XmlNode childNode in sceneBundlesRoot.ChildNodes) {
 			if(childNode.Name == "#comment") {
 				continue;
 			}

@@ -24,9 +24,9 @@ public class RightButtonsHandler : MonoBehaviour
 	/// Button clicks are routed through EventDelegate because UIButtonMessageEx did not work for
 	/// these buttons.
 	/// </summary>
-	private EventDelegate eventDelegate1; //UIButtonMessageEx不起作用，所以采用EventDelegate方式
-	private EventDelegate eventDelegate2;
-	private EventDelegate eventDelegate3;
+	private EventDelegate eventDelegateEatBtn; //UIButtonMessageEx不起作用，所以采用EventDelegate方式
+	private EventDelegate eventDelegateAttackBtn;
+	private EventDelegate eventDelegateRoarBtn;
 	
 	//<!--------------------------------------------------------------------->
 	//<!--------------------------------------------------------------------->
@@ -74,14 +74,14 @@ public class RightButtonsHandler : MonoBehaviour
 		cameraButtonObj.GetComponent<UIButton>().onClick.Add(eventDelegateCameraBtn);
 		
 		//<!--------------------------------------->
-		eventDelegate1 = new EventDelegate(GartaLinUtilities.PlayerObj.GetComponent<PlayerHandler>(), "EatButtonClick");
-		eatButtonObj.GetComponent<UIButton>().onClick.Add(eventDelegate1);
+		eventDelegateEatBtn = new EventDelegate(GartaLinUtilities.PlayerObj.GetComponent<PlayerHandler>(), "EatButtonClick");
+		eatButtonObj.GetComponent<UIButton>().onClick.Add(eventDelegateEatBtn);
 
-		eventDelegate2 = new EventDelegate(GartaLinUtilities.PlayerObj.GetComponent<PlayerHandler>(), "AttackButtonClick");
-		attackButtonObj.GetComponent<UIButton>().onClick.Add(eventDelegate2);
+		eventDelegateAttackBtn = new EventDelegate(GartaLinUtilities.PlayerObj.GetComponent<PlayerHandler>(), "AttackButtonClick");
+		attackButtonObj.GetComponent<UIButton>().onClick.Add(eventDelegateAttackBtn);
 
-		eventDelegate3 = new EventDelegate(GartaLinUtilities.PlayerObj.GetComponent<PlayerHandler>(), "RoarButtonClick");
-		roarButtonObj.GetComponent<UIButton>().onClick.Add(eventDelegate3);
+		eventDelegateRoarBtn = new EventDelegate(GartaLinUtilities.PlayerObj.GetComponent<PlayerHandler>(), "RoarButtonClick");
+		roarButtonObj.GetComponent<UIButton>().onClick.Add(eventDelegateRoarBtn);
 	}
 	
 	//<!--------------------------------------------------------------------->

@@ -16,7 +16,7 @@ namespace GartaLin
 		protected GameObject currentObj;
 		protected GameObject jigsawLayerObj;
 		protected string byJigsawObjName;
-		protected AssetBundleManager assetHandler;
+		protected AssetBundleManager assetBundleManager;
 		protected GameObject observeCameraObj;
 		protected OrbitCameraEx orbitCamera;
 		
@@ -26,7 +26,7 @@ namespace GartaLin
 
 			observeCameraObj = this.transform.FindChild("Camera").gameObject;
 			
-			assetHandler = GlobalObjectUtilities.AssetBundleMngr;
+			assetBundleManager = GlobalObjectUtilities.AssetBundleMngr;
 			
 			// local observe
 			jigsawLayerObj = this.transform.parent.FindChild("JigsawLayer").gameObject;
@@ -202,7 +202,7 @@ namespace GartaLin
 			{
 				// The target's instance id tags the load, so LoadListener can reject a result once
 				// a different target is in front.
-				yield return StartCoroutine(assetHandler.DownloadAssetBundle(objName, LoadListener, obj.GetInstanceID()));
+				yield return StartCoroutine(assetBundleManager.DownloadAssetBundle(objName, LoadListener, obj.GetInstanceID()));
 			}
 		}
 		
@@ -217,7 +217,7 @@ namespace GartaLin
 
 			// The jigsaw layer's id tags this load, so LoadListener skips the tracking checks for
 			// it.
-			yield return StartCoroutine(assetHandler.DownloadAssetBundle(name, LoadListener, jigsawLayerObj.GetInstanceID()));
+			yield return StartCoroutine(assetBundleManager.DownloadAssetBundle(name, LoadListener, jigsawLayerObj.GetInstanceID()));
 		}
 		
 		protected virtual void LoadListener(string error, AssetBundle bundle, int listenerId)
