@@ -28,17 +28,17 @@ namespace CrittersApp
 				offsetObj = this.transform.FindChild("UIRoot/Anchor/Offset").gameObject;
 				bgPanelObj = GartaLinUtilities.UIRootObj.transform.FindChild("Anchor/Window/UIAnchor-Bottom/BgPanel").gameObject;
 				
-				tweenPosition1 = offsetObj.GetComponent<TweenPosition>();
-				if(tweenPosition1 == null)
+				offsetTweenPosition = offsetObj.GetComponent<TweenPosition>();
+				if(offsetTweenPosition == null)
 				{
 					Debug.LogError(string.Empty);
 				}
-				tweenPosition2 = bgPanelObj.GetComponent<TweenPosition>();
+				bgPanelTweenPosition = bgPanelObj.GetComponent<TweenPosition>();
 				
 				// NGUI resolves this callback by method name, so renaming TweenPositionOnFinished
 				// silently drops it.
 				tweenPositionDelegate = new EventDelegate(this, "TweenPositionOnFinished");
-				tweenPosition1.onFinished.Add(tweenPositionDelegate);
+				offsetTweenPosition.onFinished.Add(tweenPositionDelegate);
 				
 				base.StartCoroutine("PostAwake");
 				

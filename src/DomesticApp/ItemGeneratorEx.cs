@@ -27,17 +27,17 @@ namespace DomesticApp
 				offsetObj = transform.FindChild("UIRoot/Anchor/Offset").gameObject;
 				bgPanelObj = GartaLinUtilities.UIRootObj.transform.FindChild("Anchor/Window/UIAnchor-Bottom/BgPanel").gameObject;
 	
-				tweenPosition1 = offsetObj.GetComponent<TweenPosition>();
-				if(tweenPosition1 == null)
+				offsetTweenPosition = offsetObj.GetComponent<TweenPosition>();
+				if(offsetTweenPosition == null)
 				{
 					Debug.LogError(string.Empty);
 				}
-				tweenPosition2 = bgPanelObj.GetComponent<TweenPosition>();
+				bgPanelTweenPosition = bgPanelObj.GetComponent<TweenPosition>();
 
 				tweenPositionDelegate = new EventDelegate(this, "TweenPositionOnFinished");
-				// Subscribes to the offset tween's finish; tweenPosition1 is used even when the
+				// Subscribes to the offset tween's finish; offsetTweenPosition is used even when the
 				// null check above logged, so a missing TweenPosition throws here.
-				tweenPosition1.onFinished.Add(tweenPositionDelegate);
+				offsetTweenPosition.onFinished.Add(tweenPositionDelegate);
 
 				StartCoroutine("PostAwake");
 

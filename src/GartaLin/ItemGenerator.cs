@@ -31,8 +31,8 @@ public class ItemGenerator:MonoBehaviour
 	protected List<BaseXmlParser._XmlData> xmlDataList;
 	
 	protected GameObject bgPanelObj;
-	protected TweenPosition tweenPosition1;
-	protected TweenPosition tweenPosition2;
+	protected TweenPosition offsetTweenPosition;
+	protected TweenPosition bgPanelTweenPosition;
 	protected EventDelegate tweenPositionDelegate;
 	
 	//<!--------------------------------------------------------------------->
@@ -63,18 +63,18 @@ public class ItemGenerator:MonoBehaviour
 			offsetObj = transform.FindChild("UIRoot/Anchor/Offset").gameObject;
 			
 			bgPanelObj = GartaLinUtilities.UIRootObj.transform.FindChild("Anchor/Window/UIAnchor-Bottom/BgPanel").gameObject;
-			tweenPosition1 = offsetObj.GetComponent<TweenPosition>();
-			if (tweenPosition1 == null)
+			offsetTweenPosition = offsetObj.GetComponent<TweenPosition>();
+			if (offsetTweenPosition == null)
 			{
 				Debug.LogError("");
 			}
-			tweenPosition2 = bgPanelObj.GetComponent<TweenPosition>();
+			bgPanelTweenPosition = bgPanelObj.GetComponent<TweenPosition>();
 			
 			//-------
 			tweenPositionDelegate = new EventDelegate(this, "TweenPositionOnFinished");
 			// When the offset tween finishes, user interaction is re-enabled; HideButtonClick and
 			// AutoHide disable it before playing.
-			tweenPosition1.onFinished.Add(tweenPositionDelegate);
+			offsetTweenPosition.onFinished.Add(tweenPositionDelegate);
 			
 			//-------
 			StartCoroutine("PostAwake");
@@ -261,7 +261,7 @@ public class ItemGenerator:MonoBehaviour
 		{		
 			// Mirrors the Normal-mode subscriptions made in Awake, so unsubscribing stays
 			// symmetric.
-			tweenPosition1.onFinished.Remove(tweenPositionDelegate);
+			offsetTweenPosition.onFinished.Remove(tweenPositionDelegate);
 			IT_GestureEx.OnDisabledUserInteractionE -= new IT_GestureEx.DisabledUserInteractionHandler(OnDisabledUserInteractionE);
 		}
 	}	
@@ -314,8 +314,8 @@ public class ItemGenerator:MonoBehaviour
 		Debug.LogWarning("ItemGenerator.HideButtonClick(), bShow:" + bShow);
 		IT_GestureEx.DisableUserInteraction = true;
 		
-		tweenPosition1.Play(!bShow);
-		tweenPosition2.Play(!bShow);
+		offsetTweenPosition.Play(!bShow);
+		bgPanelTweenPosition.Play(!bShow);
 	}	
 	
 	/// <summary>
@@ -336,8 +336,8 @@ public class ItemGenerator:MonoBehaviour
 		yield return new WaitForSeconds(0.5f);
 		bShow = false;
 		
-		tweenPosition1.PlayForward();
-		tweenPosition2.PlayForward();
+		offsetTweenPosition.PlayForward();
+		bgPanelTweenPosition.PlayForward();
 	}
 	
 	

@@ -31,16 +31,16 @@ namespace InsectsApp
 
 				bgPanelObj = GartaLinUtilities.UIRootObj.transform.FindChild("Anchor/Window/UIAnchor-Bottom/BgPanel").gameObject;
 
-				tweenPosition1 = offsetObj.GetComponent<TweenPosition>();
-				if(tweenPosition1 == null)
+				offsetTweenPosition = offsetObj.GetComponent<TweenPosition>();
+				if(offsetTweenPosition == null)
 				{
 					Debug.LogError(string.Empty);
 				}
 
-				tweenPosition2 = bgPanelObj.GetComponent<TweenPosition>();
+				bgPanelTweenPosition = bgPanelObj.GetComponent<TweenPosition>();
 
 				tweenPositionDelegate = new EventDelegate(this, "TweenPositionOnFinished");
-				tweenPosition1.onFinished.Add(tweenPositionDelegate);
+				offsetTweenPosition.onFinished.Add(tweenPositionDelegate);
 
 				StartCoroutine("PostAwake");
 				IT_GestureEx.OnDisabledUserInteractionE += OnDisabledUserInteractionE;

@@ -23,17 +23,17 @@ namespace SealifeApp {
 				offsetObj = transform.FindChild("UIRoot/Anchor/Offset").gameObject;
 				bgPanelObj = GartaLinUtilities.UIRootObj.transform.FindChild("Anchor/Window/UIAnchor-Bottom/BgPanel").gameObject;
 				
-				tweenPosition1 = offsetObj.GetComponent<TweenPosition>();
-				if(tweenPosition1 == null) {
+				offsetTweenPosition = offsetObj.GetComponent<TweenPosition>();
+				if(offsetTweenPosition == null) {
 					Debug.LogError(string.Empty);
 				} // End of if
 				
-				tweenPosition2 = bgPanelObj.GetComponent<TweenPosition>();
+				bgPanelTweenPosition = bgPanelObj.GetComponent<TweenPosition>();
 
 				// Completion of the offset tween is reported through TweenPositionOnFinished; this
 				// is hooked only in Normal mode.
 				tweenPositionDelegate = new EventDelegate(this, "TweenPositionOnFinished");
-				tweenPosition1.onFinished.Add(tweenPositionDelegate);
+				offsetTweenPosition.onFinished.Add(tweenPositionDelegate);
 				
 				// Started by name so it can be stopped by name; it waits on the player, the XML
 				// parsers and the atlas bundle before showing the view.

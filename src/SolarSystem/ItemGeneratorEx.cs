@@ -33,17 +33,17 @@ namespace SolarSystem
                 offsetObj = transform.FindChild("UIRoot/Anchor/Offset").gameObject;
                 bgPanelObj = GartaLinUtilities.UIRootObj.transform.FindChild("Anchor/Window/UIAnchor-Bottom/BgPanel").gameObject;
                 
-                tweenPosition1 = offsetObj.GetComponent<TweenPosition>();
-                if(tweenPosition1 == null)
+                offsetTweenPosition = offsetObj.GetComponent<TweenPosition>();
+                if(offsetTweenPosition == null)
                 {
                     Debug.LogError(string.Empty);
                 }
-                tweenPosition2 = bgPanelObj.GetComponent<TweenPosition>();
+                bgPanelTweenPosition = bgPanelObj.GetComponent<TweenPosition>();
                 
                 tweenPositionDelegate = new EventDelegate(this, "TweenPositionOnFinished");
-                // tweenPosition1 is used even after the null log above, so a missing TweenPosition
+                // offsetTweenPosition is used even after the null log above, so a missing TweenPosition
                 // throws here.
-                tweenPosition1.onFinished.Add(tweenPositionDelegate);
+                offsetTweenPosition.onFinished.Add(tweenPositionDelegate);
                 
                 StartCoroutine("PostAwake");
                 IT_GestureEx.OnDisabledUserInteractionE += OnDisabledUserInteractionE;
