@@ -22,27 +22,27 @@ namespace BeetlesApp
 
 		public static string GetName(int id)
 		{
-			int tmp = -1;
-			// On a miss tmp is left at 0 by TryGetValue, so after logging the error the first
+			int index = -1;
+			// On a miss index is left at 0 by TryGetValue, so after logging the error the first
 			// entry's name is returned.
-			if (!IdDictionary.TryGetValue(id, out tmp))
+			if (!IdDictionary.TryGetValue(id, out index))
 			{
 				Debug.LogError("IdDictionary.TryGetValue(), key:"+id);
 			}
-			return Instance.DataList[tmp].Name;
+			return Instance.DataList[index].Name;
 		}
 
 		public static BeetleData GetData(string name)
 		{
 			int markerID = BaseXmlParser.GetFrameMarkerID(name);
-			int tmp = -1;
+			int index = -1;
 			// Same as GetName: an unknown name returns entry 0, and the cast throws if that entry
 			// is not BeetleData.
-			if (!IdDictionary.TryGetValue(markerID, out tmp))
+			if (!IdDictionary.TryGetValue(markerID, out index))
 			{
 				Debug.LogError("IdDictionary.TryGetValue(), name:"+name);
 			}
-			return (BeetleData)(Instance.DataList[tmp]);
+			return (BeetleData)(Instance.DataList[index]);
 		}
 
 		protected override void Awake()

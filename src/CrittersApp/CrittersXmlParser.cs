@@ -45,18 +45,18 @@ namespace CrittersApp
 		}
 
 		/// <summary>
-		/// Takes a frame-marker ID. An unknown ID logs, then indexes with -1 and throws.
+		/// Takes a frame-marker ID. An unknown ID logs, then gives entry 0's name, where TryGetValue leaves the index.
 		/// </summary>
 		public static string GetName(int id)
 		{
-			int realId = -1;
-			bool result = IdDictionary.TryGetValue(id, out realId);
+			int index = -1;
+			bool result = IdDictionary.TryGetValue(id, out index);
 			if(result == false)
 			{
 				Debug.LogError("IdDictionary.TryGetValue(), key:" + id);
 			}
 			
-			return Instance.DataList[realId].Name;
+			return Instance.DataList[index].Name;
 		}
 		
 		/// <summary>
@@ -65,15 +65,15 @@ namespace CrittersApp
 		public static AnimalData GetData(string name)
 		{
 			int frame_marker_id = BaseXmlParser.GetFrameMarkerID(name);
-			int realId = -1;
+			int index = -1;
 			
-			bool result = IdDictionary.TryGetValue(frame_marker_id, out realId);
+			bool result = IdDictionary.TryGetValue(frame_marker_id, out index);
 			if(result == false)
 			{
 				Debug.LogError("IdDictionary.TryGetValue(), name:" + name);
 			}
 
-			return (AnimalData) Instance.DataList[realId];
+			return (AnimalData) Instance.DataList[index];
 		}
 		
 		/// <summary>

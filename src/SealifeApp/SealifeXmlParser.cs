@@ -44,8 +44,7 @@ namespace SealifeApp
 		public static string GetName(int id)
 		{
 			int index = -1;
-			// A missing key leaves index at -1 after the log, so the DataList lookup below throws
-			// instead of returning a default.
+			// A missing key leaves index at 0 after the log, so the first entry's name is returned.
 			if(!IdDictionary.TryGetValue(id, out index))
 			{
 				Debug.LogError("IdDictionary.TryGetValue(), key:" + id);
@@ -143,10 +142,10 @@ namespace SealifeApp
 						else if(childNode.Name == "Features")
 						{
 							features = new Features();
-							XmlNodeList tmp = childNode.ChildNodes;
-							for(int j = 0; j < tmp.Count; j++)
+							XmlNodeList nodeList = childNode.ChildNodes;
+							for(int j = 0; j < nodeList.Count; j++)
 							{
-								XmlNode node = tmp[j];
+								XmlNode node = nodeList[j];
 								
 								if(node.Name == "Danger")
 								{
@@ -167,10 +166,10 @@ namespace SealifeApp
 						else if(childNode.Name == "AnimationSpeed")
 						{
 							speed = new AnimationSpeed();
-							XmlNodeList tmp = childNode.ChildNodes;
-							for(int j = 0; j < tmp.Count; j++)
+							XmlNodeList nodeList = childNode.ChildNodes;
+							for(int j = 0; j < nodeList.Count; j++)
 							{
-								XmlNode node = tmp[j];
+								XmlNode node = nodeList[j];
 								if(node.Name == "Attack_01")
 								{
 									float.TryParse(node.InnerText, out speed.Attack_01);
