@@ -16,7 +16,7 @@ namespace BeetlesApp
 			orbitCamera = transform.FindChild("Camera").gameObject.AddComponent<OrbitCameraEx>();
 			// The camera orbits a point about 10000 units up, which keeps the observed model apart
 			// from the AR scene.
-			orbitCamera.center = new Vector3(0, 0f + 10000.2f, 0);
+			orbitCamera.center = new Vector3(0, 10000.2f, 0);
 			orbitCamera.maxDistance = -5;
 			orbitCamera.minDistance = -15;
 

@@ -28,8 +28,7 @@ namespace CrittersApp
 		/// </summary>
 		protected override string GetName(int itemId)
 		{
-			string name = LanguageXmlParser.GetWord(CrittersXmlParser.GetName(itemId));
-			return name;
+			return LanguageXmlParser.GetWord(CrittersXmlParser.GetName(itemId));
 		}
 		
 		protected override void SetDetailsInfo(int itemId)

@@ -33,9 +33,7 @@ namespace DomesticApp
 
 		protected override void OnDestroy()
 		{
-			{
-				base.OnDestroy();
-			}
+			base.OnDestroy();
 		}
 
 		/// <summary>
@@ -43,12 +41,7 @@ namespace DomesticApp
 		/// </summary>
 		protected override string GetName(int itemId)
 		{
-			string name;
-
-			string str_id = DomesticXmlParser.GetName(itemId);
-			name = LanguageXmlParser.GetWord(str_id);
-
-			return name;
+			return LanguageXmlParser.GetWord(DomesticXmlParser.GetName(itemId));
 		}
 
 		/// <summary>

@@ -61,7 +61,7 @@ namespace DomesticApp
 			// The match is by GameObject name, so the model's name must equal its XML Name.
 			for (int i = 0; i < animalDataList.Count; i++) {
 				if (animalDataList [i].Name == gameObject.name) {
-					aniSpeedPerAnimal = ((DomesticXmlParser.AnimalData)(object)animalDataList [i]).AniSpeed;
+					aniSpeedPerAnimal = ((DomesticXmlParser.AnimalData)animalDataList [i]).AniSpeed;
 					break;
 				}
 			}

@@ -34,8 +34,7 @@ namespace InsectsApp
 		
 		protected override string GetName(int itemId)
 		{
-			string name	= LanguageXmlParser.GetWord(InsectsXmlParser.GetName(itemId));
-			return name;
+			return LanguageXmlParser.GetWord(InsectsXmlParser.GetName(itemId));
 		}
 
 

@@ -75,7 +75,7 @@ namespace SafariApp
 			Debug.LogWarning("MainMenuHandlerEx.AppModeItemSelected(), appModeId:" + appModeId);
 			IT_GestureEx.DisableUserInteraction = true;
 			Handheld.StartActivityIndicator();
-			GameObject dataObjAnother = GlobalObjectUtilities.DataObject;
+			GameObject dataObj = GlobalObjectUtilities.DataObject;
 			if(appModeId == 0)
 			{
 				GartaLinConfig.appRunMode = GartaLinConfig.AppRunMode.Normal;	
@@ -83,7 +83,7 @@ namespace SafariApp
 				// returning to the menu does not parse twice.
 				if(SafariXmlParser.Instance == null)
 				{
-					dataObjAnother.AddComponent<SafariXmlParser>();
+					dataObj.AddComponent<SafariXmlParser>();
 				}
 			}
 			else if (appModeId == 1)
@@ -91,7 +91,7 @@ namespace SafariApp
 				GartaLinConfig.appRunMode = GartaLinConfig.AppRunMode.ARMarkerMode;
 				if(SafariXmlParser.Instance == null)
 				{
-					dataObjAnother.AddComponent<SafariXmlParser>();
+					dataObj.AddComponent<SafariXmlParser>();
 				}
 			}
 			else if (appModeId == 2)
@@ -101,11 +101,11 @@ namespace SafariApp
 				// only the Ex subclass is ever added.
 				if(ImageTargetXmlParser.Instance == null)
 				{
-					dataObjAnother.AddComponent<ImageTargetXmlParserEx>();
+					dataObj.AddComponent<ImageTargetXmlParserEx>();
 				}
 				if(SafariXmlParser.Instance == null)
 				{
-					dataObjAnother.AddComponent<SafariXmlParser>();
+					dataObj.AddComponent<SafariXmlParser>();
 				}
 			}
 			else
@@ -210,7 +210,7 @@ namespace SafariApp
 				{
 					// The instance ID of this object identifies the requester for the atlas
 					// download.
-					yield return StartCoroutine(GlobalObjectUtilities.AssetBundleMngr.DownloadAssetBundle(atlasName, LoadListener, ((UnityEngine.Object)this.gameObject).GetInstanceID()));
+					yield return StartCoroutine(GlobalObjectUtilities.AssetBundleMngr.DownloadAssetBundle(atlasName, LoadListener, gameObject.GetInstanceID()));
 				}
 			}
 
@@ -274,9 +274,7 @@ namespace SafariApp
 		protected override string GetName(int itemId)
 		{
 			// The XML name is a key into the language table, not display text.
-			string itemName = LanguageXmlParser.GetWord(SafariXmlParser.GetName(itemId));
-
-			return itemName;
+			return LanguageXmlParser.GetWord(SafariXmlParser.GetName(itemId));
 		}
 
 		protected override void SetDetailsInfo(int itemId)
@@ -358,7 +356,7 @@ namespace SafariApp
 			Debug.LogWarning("GartaLinSafari.RightButtonsHandler.OnSceneChanged(), itemId:" + itemId);
 
 			Transform tempT = GartaLinUtilities.PlayerObj.GetComponent<PlayerHandlerEx>().PlayerTransform;
-			List<string> animNameList = ((ObjectStatusHandler)tempT.FindChild(tempT.name).GetComponent<ObjectStatusHandler>()).AnimNameList;
+			List<string> animNameList = tempT.FindChild(tempT.name).GetComponent<ObjectStatusHandler>().AnimNameList;
 			if(Debug.isDebugBuild)
 			{
 				Debug.Log("animNameList.Count:" + animNameList.Count);
@@ -405,7 +403,7 @@ namespace SafariApp
 			Transform tempT = GartaLinUtilities.PlayerObj.GetComponent<PlayerHandlerEx>().PlayerTransform; 
 			Debug.LogWarning("t.name:" + tempT.name);
 
-			List<string> animNameList = ((ObjectStatusHandler)tempT.FindChild(tempT.name).GetComponent<ObjectStatusHandler>()).AnimNameList;
+			List<string> animNameList = tempT.FindChild(tempT.name).GetComponent<ObjectStatusHandler>().AnimNameList;
 			if(Debug.isDebugBuild)
 			{
 				Debug.Log("animNameList.Count:" + animNameList.Count);

@@ -32,8 +32,7 @@ public class DetailsBoxHandlerEx : DetailsBoxHandler {
 	/// The XML name is a language key; the shown text comes from the language table.
 	/// </summary>
 	protected override string GetName (int itemId) {
-		string result = LanguageXmlParser.GetWord(SealifeXmlParser.GetName(itemId));
-		return result;
+		return LanguageXmlParser.GetWord(SealifeXmlParser.GetName(itemId));
 	}
 
 	protected override void SetDetailsInfo (int itemId) {

@@ -38,9 +38,7 @@ namespace WildApp
         /// </summary>
         protected override string GetName(int itemId)
         {
-            string inLanguageName = LanguageXmlParser.GetWord(WildApp.WildXmlParser.GetName(itemId));
-
-            return inLanguageName;
+            return LanguageXmlParser.GetWord(WildApp.WildXmlParser.GetName(itemId));
         }
 
 		protected override void SetDetailsInfo(int itemId)
