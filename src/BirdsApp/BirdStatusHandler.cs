@@ -203,22 +203,22 @@ namespace BirdsApp
 				index = UnityEngine.Random.Range(1,3);
 			}
 			
-			string name = Attack01;
+			string clipName = Attack01;
 			if (index == 1 || index == 2)
 			{
 				// Builds the clip names "attack_01" and "attack_02".
-				name = "attack_0"+index;
+				clipName = "attack_0"+index;
 			}
 			else if (index == 3)
 			{
-				name = Attack03;
+				clipName = Attack03;
 			}
 			else
 			{
 				Debug.LogError(string.Empty);
 			}
 
-			AnimationClip clip = _animation.GetClip(name);
+			AnimationClip clip = _animation.GetClip(clipName);
 			if (clip != null)
 			{
 				_animation.CrossFade(clip.name);
@@ -226,11 +226,11 @@ namespace BirdsApp
 			}
 			else
 			{
-				Debug.LogError(gameObject.name+" has no "+name+" Animation!!!!!!!!!!!!!");
+				Debug.LogError(gameObject.name+" has no "+clipName+" Animation!!!!!!!!!!!!!");
 				yield break;
 			}
 
-			while (_animation.IsPlaying(name))
+			while (_animation.IsPlaying(clipName))
 			{
 				yield return null;
 			}

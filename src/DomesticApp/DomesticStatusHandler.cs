@@ -168,26 +168,26 @@ namespace DomesticApp
 				index = Random.Range (1, 3);
 			}
 			
-			string name = ObjectStatusHandler.Attack01;
+			string clipName = ObjectStatusHandler.Attack01;
 			
 			if (index == 1 || index == 2) {
 				// Builds "attack_01" or "attack_02".
-				name = "attack_0" + index;
+				clipName = "attack_0" + index;
 			} else if (index == 3) {
-				name = ObjectStatusHandler.Attack03;
+				clipName = ObjectStatusHandler.Attack03;
 			} else {
 				Debug.LogError (string.Empty);
 			}
 			
-			AnimationClip clip = _animation.GetClip (name);
+			AnimationClip clip = _animation.GetClip (clipName);
 			if (clip != null) {
 				_animation.CrossFade (clip.name);
 				_animation.wrapMode = WrapMode.Once;
 			} else {
-				Debug.LogError (gameObject.name + " has no " + name + " Animation!!!!!!!!!!!!!");
+				Debug.LogError (gameObject.name + " has no " + clipName + " Animation!!!!!!!!!!!!!");
 			}
 			
-			while (_animation.IsPlaying (name)) {
+			while (_animation.IsPlaying (clipName)) {
 				yield return null;
 			}
 			

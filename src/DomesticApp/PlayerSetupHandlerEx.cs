@@ -49,16 +49,16 @@ namespace DomesticApp
 			// on only outside observe and jigsaw modes.
 			controller3D.enabled = false;
 			
-			GameObject playerSetupObj = GartaLinUtilities.PlayerObj;
+			GameObject playerObj = GartaLinUtilities.PlayerObj;
 			
 			PlayerHandlerEx player = GartaLinUtilities.PlayerObj.GetComponent<PlayerHandlerEx> ();
 			
 			// Reuses the handler when it exists, so repeated tracking never adds a second one.
 			if (player == null) {
-				player = playerSetupObj.AddComponent<PlayerHandlerEx> ();
+				player = playerObj.AddComponent<PlayerHandlerEx> ();
 			}
 			
-			playerSetupObj.transform.localPosition = new Vector3 (0, 0, 0);
+			playerObj.transform.localPosition = new Vector3 (0, 0, 0);
 			player.PlayerTransform = foundObj.transform;
 			
 			if (!GlobalObjectUtilities.ObserveViewMode && !GlobalObjectUtilities.JigsawMode) {

@@ -47,9 +47,9 @@ namespace InsectsApp
 			else if(GartaLinConfig.appRunMode == GartaLinConfig.AppRunMode.ARMarkerMode)
 			{
 				gameObject.AddComponent<ScreenShotEx>();
-				GameObject Vuforia_Root	= UIUtilities.UICreation(gameObject, "InsectsApp/Vuforia/FrameMarkers/Vuforia_FrameMarkers");
-				Vuforia_Root.name = "Vuforia_FrameMarkers";
-				GartaLinUtilities.Vuforia_Root = Vuforia_Root;
+				GameObject vuforiaRoot	= UIUtilities.UICreation(gameObject, "InsectsApp/Vuforia/FrameMarkers/Vuforia_FrameMarkers");
+				vuforiaRoot.name = "Vuforia_FrameMarkers";
+				GartaLinUtilities.Vuforia_Root = vuforiaRoot;
 				// Moves the NGUI root far off-screen in these AR modes; the user-defined mode
 				// leaves it in place.
 				GartaLinUtilities.UIRootObj.transform.localPosition = new Vector3(0.0f, 1000.0f, 0.0f);
@@ -57,17 +57,17 @@ namespace InsectsApp
 			else if (GartaLinConfig.appRunMode == GartaLinConfig.AppRunMode.ARImageMode)
 			{
 				gameObject.AddComponent<ScreenShotEx>();
-				GameObject Vuforia_Root	= UIUtilities.UICreation(gameObject, "InsectsApp/Vuforia/ImageTarget/Vuforia_ImageTarget");
-				Vuforia_Root.name = "Vuforia_ImageTarget";
-				GartaLinUtilities.Vuforia_Root = Vuforia_Root;
+				GameObject vuforiaRoot	= UIUtilities.UICreation(gameObject, "InsectsApp/Vuforia/ImageTarget/Vuforia_ImageTarget");
+				vuforiaRoot.name = "Vuforia_ImageTarget";
+				GartaLinUtilities.Vuforia_Root = vuforiaRoot;
 				GartaLinUtilities.UIRootObj.transform.localPosition = new Vector3(0.0f, 1000.0f, 0.0f);
 			}
 			else if (GartaLinConfig.appRunMode == GartaLinConfig.AppRunMode.ARUserDefined)
 			{
 				gameObject.AddComponent<ScreenShotEx>();
-				GameObject Vuforia_Root	= UIUtilities.UICreation(gameObject, "InsectsApp/UserDefinedTargets/Vuforia_UserDefinedTargets");
-				Vuforia_Root.name = "Vuforia_UserDefinedTargets";
-				GartaLinUtilities.Vuforia_Root = Vuforia_Root;
+				GameObject vuforiaRoot	= UIUtilities.UICreation(gameObject, "InsectsApp/UserDefinedTargets/Vuforia_UserDefinedTargets");
+				vuforiaRoot.name = "Vuforia_UserDefinedTargets";
+				GartaLinUtilities.Vuforia_Root = vuforiaRoot;
 			}
 			else
 			{

@@ -107,9 +107,9 @@ namespace InsectsApp
 			
 			for(int i=0; i<xmlDataList.Count; ++i)
 			{
-				string s = "Prefabs(Models)/InsectsApp/Insects/" + xmlDataList[i].Name;
+				string path = "Prefabs(Models)/InsectsApp/Insects/" + xmlDataList[i].Name;
 				
-				GameObject obj = UIUtilities.UICreation(gameObject, s);
+				GameObject obj = UIUtilities.UICreation(gameObject, path);
 				
 				obj.name = xmlDataList[i].Name;
 				// Models start hidden and are keyed by FrameMarkerID; a duplicate ID throws on Add

@@ -53,23 +53,21 @@ namespace InsectsApp
 			
 			// Assumes the tracked target has a matching child; a null result throws at the
 			// transform access below.
-			GameObject foundOBJect	= null;
-			
-			foundOBJect = GartaLinUtilities.Vuforia_Root.GetComponent<BaseTargetHandler>().GetChildOfFoundObj(obj.name);
+			GameObject foundObj = GartaLinUtilities.Vuforia_Root.GetComponent<BaseTargetHandler>().GetChildOfFoundObj(obj.name);
 			// Controller is off while the player transform is swapped so no input moves the old
 			// model.
 			controller3D.enabled = false;
 
 			GameObject player = GartaLinUtilities.PlayerObj;
 			
-			PlayerHandlerEx LocPlayer = GartaLinUtilities.PlayerObj.GetComponent<PlayerHandlerEx>();
+			PlayerHandlerEx playerHandler = GartaLinUtilities.PlayerObj.GetComponent<PlayerHandlerEx>();
 			
-			if(LocPlayer == null)
-				LocPlayer = player.AddComponent<PlayerHandlerEx>();
+			if(playerHandler == null)
+				playerHandler = player.AddComponent<PlayerHandlerEx>();
 
 			player.transform.localPosition = new Vector3(0f, 0f, 0f);
 
-			LocPlayer.PlayerTransform = foundOBJect.transform;
+			playerHandler.PlayerTransform = foundObj.transform;
 
 			// Joystick control returns only outside observe-view and jigsaw modes.
 			if(!GlobalObjectUtilities.ObserveViewMode && !GlobalObjectUtilities.JigsawMode)

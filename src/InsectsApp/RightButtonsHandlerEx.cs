@@ -41,11 +41,11 @@ namespace InsectsApp
 			
 			Debug.LogWarning("GartaLinInsects.RightButtonsHandler.OnSceneChanged(), itemId:" + itemId);
 
-			Transform playerMainOBJ	= GartaLinUtilities.PlayerObj.GetComponent<PlayerHandlerEx>().PlayerTransform;
+			Transform playerTransform	= GartaLinUtilities.PlayerObj.GetComponent<PlayerHandlerEx>().PlayerTransform;
 			// The animation handler sits on a child with the same name as the model root.
-			var AnimNameList		= playerMainOBJ.FindChild(playerMainOBJ.name).GetComponent<ObjectStatusHandler>().AnimNameList;
+			var animNameList		= playerTransform.FindChild(playerTransform.name).GetComponent<ObjectStatusHandler>().AnimNameList;
 			
-			if (AnimNameList.Contains(ObjectStatusHandler.Eat))
+			if (animNameList.Contains(ObjectStatusHandler.Eat))
 			{
 				eatButtonObj.SetActive(true);
 			}
@@ -54,7 +54,7 @@ namespace InsectsApp
 				eatButtonObj.SetActive(false);
 			}
 			
-			if (AnimNameList.Contains(ObjectStatusHandler.Attack01))
+			if (animNameList.Contains(ObjectStatusHandler.Attack01))
 			{
 				attackButtonObj.SetActive(true);
 			}
@@ -64,7 +64,7 @@ namespace InsectsApp
 			}
 
 			// DragonFly never gets the roar button, whatever its animations.
-			if(playerMainOBJ.name == "DragonFly")
+			if(playerTransform.name == "DragonFly")
 			{
 				roarButtonObj.SetActive(false);
 			}
@@ -83,10 +83,10 @@ namespace InsectsApp
 			
 			Debug.LogWarning("GartaLinInsects.RightButtonsHandler.OnTrackingFound()");
 
-			Transform playerMainOBJ	= GartaLinUtilities.PlayerObj.GetComponent<PlayerHandlerEx>().PlayerTransform;
-			var AnimNameList		= playerMainOBJ.FindChild(playerMainOBJ.name).GetComponent<ObjectStatusHandler>().AnimNameList;
+			Transform playerTransform	= GartaLinUtilities.PlayerObj.GetComponent<PlayerHandlerEx>().PlayerTransform;
+			var animNameList		= playerTransform.FindChild(playerTransform.name).GetComponent<ObjectStatusHandler>().AnimNameList;
 			
-			if (AnimNameList.Contains(ObjectStatusHandler.Eat))
+			if (animNameList.Contains(ObjectStatusHandler.Eat))
 			{
 				eatButtonObj.SetActive(true);
 			}
@@ -95,7 +95,7 @@ namespace InsectsApp
 				eatButtonObj.SetActive(false);
 			}
 			
-			if (AnimNameList.Contains(ObjectStatusHandler.Attack01))
+			if (animNameList.Contains(ObjectStatusHandler.Attack01))
 			{
 				attackButtonObj.SetActive(true);
 			}
@@ -104,7 +104,7 @@ namespace InsectsApp
 				attackButtonObj.SetActive(false);
 			}
 
-			if(playerMainOBJ.name == "DragonFly")
+			if(playerTransform.name == "DragonFly")
 			{
 				roarButtonObj.SetActive(false);
 			}
