@@ -275,8 +275,8 @@ namespace MonsterBlaster{
 			string levelName = Application.loadedLevelName;
 	        levelName = levelName.Replace("Level", string.Empty);
 			
-			int temp = int.Parse(levelName);
-			GlobalGameManagerEx.SetMedalForLevel(temp, true);
+			int level = int.Parse(levelName);
+			GlobalGameManagerEx.SetMedalForLevel(level, true);
 			
 			winLevelPlane.AnimateWinScreen();
 		}

@@ -79,9 +79,9 @@ namespace MonsterBlaster{
 		}
 		
 		public static bool GetMedalForLevel (int level) {
-	        string colorString = Key_MedalForLevel_ + level;
+	        string medalKey = Key_MedalForLevel_ + level;
 	        // Any nonzero stored value counts as a medal. An unset key means no medal.
-	        if (PlayerPrefs.GetInt(colorString, 0) != 0) {
+	        if (PlayerPrefs.GetInt(medalKey, 0) != 0) {
 	            return true;
 	        }else{
 	       		return false;
@@ -90,11 +90,11 @@ namespace MonsterBlaster{
 	
 		public static void SetMedalForLevel (int level, bool medal){
 			
-	        string colorString = Key_MedalForLevel_ + level;
+	        string medalKey = Key_MedalForLevel_ + level;
 	        if (medal) {
-	            PlayerPrefs.SetInt(colorString,1);
+	            PlayerPrefs.SetInt(medalKey,1);
 	        } else  {
-				PlayerPrefs.SetInt(colorString, 0);
+				PlayerPrefs.SetInt(medalKey, 0);
 	        }
 	    }
 	}

@@ -116,7 +116,7 @@ namespace MonsterBlaster
 						
 						PlayerPrefs.SetInt( GlobalGameStateManager.Key_SoundEnabled, 0);
 						AudioListener.volume = 0;
-						((soundButton).renderer).material.mainTexture = soundBtnTextures[1] as Texture;
+						soundButton.renderer.material.mainTexture = soundBtnTextures[1] as Texture;
 					}
 					else
 					{
@@ -124,7 +124,7 @@ namespace MonsterBlaster
 						
 						PlayerPrefs.SetInt( GlobalGameStateManager.Key_SoundEnabled, 1);
 						AudioListener.volume = 1;
-						((soundButton).renderer).material.mainTexture = soundBtnTextures[0] as Texture;
+						soundButton.renderer.material.mainTexture = soundBtnTextures[0] as Texture;
 					}
 					GameObject.Find("MusicPlayer").GetComponent<MusicPlayer>().globalSoundPlayFlag = soundEnable;
 					break;

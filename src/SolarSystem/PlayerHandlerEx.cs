@@ -46,8 +46,7 @@ namespace SolarSystem
 				yield return null;
 			}
 			
-			string path = ("Prefabs(Models)/SolarSystem/SolarSystem");
-			GameObject obj = UIUtilities.UICreation(gameObject, path);
+			GameObject obj = UIUtilities.UICreation(gameObject, "Prefabs(Models)/SolarSystem/SolarSystem");
 			obj.name = "SolarSystem";
 			yield break;
 		}
@@ -229,8 +228,7 @@ namespace SolarSystem
 				// than it moves.
 				mainCamera.gameObject.transform.rotation = Quaternion.Lerp(mainCamera.gameObject.transform.rotation, maincamRot, fracJourney / 2.0f);
 				
-				float farClipPlane = planetCamera.farClipPlane;
-				mainCamera.farClipPlane = Mathf.Lerp(mainCamera.farClipPlane, (farClipPlane), fracJourney);
+				mainCamera.farClipPlane = Mathf.Lerp(mainCamera.farClipPlane, planetCamera.farClipPlane, fracJourney);
 				
 				yield return new WaitForEndOfFrame();
 			}

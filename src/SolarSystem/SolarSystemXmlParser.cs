@@ -304,7 +304,7 @@ namespace SolarSystem
                                     // A satellite revolution of 0, from a parse failure or literal
                                     // text, is logged as an error because it is treated as
                                     // invalid.
-                                    float.TryParse(Convert.ToString(node.InnerText), out satelliteData.Revolution);
+                                    float.TryParse(node.InnerText, out satelliteData.Revolution);
                                     if (satelliteData.Revolution == 0)
                                     {
                                         Debug.LogError("----------------------------------------------------:" + node.InnerText);
